@@ -1,0 +1,501 @@
+using System;
+using System.Text;
+using System.Collections.Generic;
+
+namespace DORSAREN
+{
+    public partial class CoinValidator : PollableDevice
+    {
+        private CoinOrNoteEventDelegate coinRolledHandlers;
+        private int lastEventCounter = 0;
+        private int eventCounter;
+        private System.Collections.ArrayList coinNames;
+        private bool stopPolling = false;
+        private System.Collections.Generic.List<string> coinLabels;
+        public event CoinOrNoteEventDelegate CoinRolledEvent
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+            add
+            {
+                this.coinRolledHandlers = ((CoinOrNoteEventDelegate)System.Delegate.Combine(this.coinRolledHandlers, value));
+            }
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
+            remove
+            {
+                this.coinRolledHandlers = ((CoinOrNoteEventDelegate)System.Delegate.Remove(this.coinRolledHandlers, value));
+            }
+        }
+
+        public CoinValidator(ValraraSDK core)
+            : base(core)
+        {
+            this.coinNames = new System.Collections.ArrayList(this.MaxCoins);
+            this.coinLabels = new System.Collections.Generic.List<string>(this.MaxCoins);
+
+            for (int i = 0; i < this.MaxCoins; i++)
+            {
+                this.coinNames.Add(null);
+                this.coinLabels.Add(null);
+            }
+        }
+
+        public bool IsSpValidator
+        {
+            get
+            {
+                return this._ProductCode.IndexOf(c.ac("UwBQAC0AMgA=")) != -1;
+            }
+        }
+
+        public override void IniDevice()
+        {
+            try
+            {
+                this._sdkcore.Log(LogLevel.Verbose, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEkAbgBpAHQAKAApAA=="));
+
+                byte[] data = null;
+                bool br = SendCCTalkCommand(1, ref data);
+
+                if (br == false)
+                    return;
+
+                this._sdkcore.Log(LogLevel.Verbose, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEkAbgBpAHQAKAAyACkAIABjAG8AbQBwAGwAZQB0AGUA"));               
+            }
+            catch (Exception ex)
+            {
+                this._sdkcore.AddError(c.ac("") + ex.Message);
+            }
+            return;
+        }
+
+        public string Get_SP_CoinLabel(int Cat)
+        {
+            string cname = null;
+            try
+            {
+                this._sdkcore.Log(LogLevel.Verbose, c.ac("UwBQAFYAYQBsAGkAZABhAHQAbwByAC4ARwBlAHQAQwBvAGkAbgBMAGEAYgBlAGwAKAAxACkA"));
+
+                if (this.coinLabels[Cat - 1] == null)
+                {
+                    byte[] data = new byte[4];
+                    data[0] = 228;
+                    data[1] = 0;
+                    data[2] = (byte)(Cat - 1);
+                    bool br = SendCCTalkCommand(255, ref data);
+
+                    if (br == false)
+                        return null;
+
+                    if (data == null || data.Length < 6)
+                        return null;
+
+                    cname = Encoding.ASCII.GetString(data, 16, 12);
+                    cname = cname.Trim();
+                    this.coinLabels[Cat - 1] = cname;
+
+                    this._sdkcore.Log(LogLevel.Verbose, c.ac("UwBQAFYAYQBsAGkAZABhAHQAbwByAC4ARwBlAHQAQwBvAGkAbgBOAGEAbQBlACgAMgApACwA") + this.coinLabels[Cat - 1]);
+                }
+                else
+                    return this.coinLabels[Cat - 1];
+            }
+            catch (Exception ex)
+            {
+                this._sdkcore.AddError(c.ac("") + ex.Message);
+            }
+            if (cname != null && cname.Length > 0)
+                return cname.Trim();
+            else
+                return null;
+        }
+
+        public override int PerformSelfCheck(out string Description)
+        {
+            int iret = base.PerformSelfCheck(out Description);
+            if (this._ProductCode.IndexOf(c.ac("UQBMADMA")) != -1)
+                if (iret == 3) { iret = 0; Description = ""; }
+
+            return iret;
+        }
+
+        public virtual double GetCurrencyValue(int Cat)
+        {
+            double res = 0;
+            this._sdkcore.Log(LogLevel.Verbose, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEcAZQB0AEMAdQByAHIAZQBuAGMAeQBWAGEAbAB1AGUAKAAxACkA") + res);
+
+            try
+            {
+                string cname = this.GetCoinName(Cat);
+                cname = cname.Substring(2, 3);
+
+                int iover = cname.IndexOf(c.ac("LgA="));
+                string cover = null;
+                switch (iover)
+                {
+                    case 0:
+                        cover = cname.Substring(1);
+                        res = int.Parse(cover);
+                        res /= 100;
+                        return res;
+                }
+
+                iover = cname.IndexOf(c.ac("bQA="));
+                switch (iover)
+                {
+                    case 2:
+                        cover = cname.Substring(0, 2);
+                        res = int.Parse(cover);
+                        res /= 1000;
+                        return res;
+                }
+
+                double value;
+                bool found;
+
+                value = ParseScaledValue(cname, c.ac("SwA="), 1000, out found);
+                if (found) return value;
+
+                value = ParseScaledValue(cname, c.ac("TQA="), 1000000, out found);
+                if (found) return value;
+
+                if (cname.IndexOf(c.ac("RwA=")) != -1)
+                    return 100000000;
+
+                return double.Parse(cname);
+            }
+            catch {}
+
+            return res;
+        }
+        
+        public bool GetAcceptance(out ushort Inserted, out ushort Accepted, out ushort Stolen, out ushort Rejected, out ushort Accum, out ushort WrongPath)
+        {
+            Inserted = 0;
+            Accepted = 0;
+            Stolen = 0;
+            Rejected = 0;
+            Accum = 0;
+            WrongPath = 0;
+
+            try
+            {
+                this._sdkcore.Log(LogLevel.Verbose, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEcAZQB0AEEAYwBjAGUAcAB0AGEAbgBjAGUAKAApAA=="));
+
+                byte[] data = new byte[1];
+                data[0] = 251;
+                if (SendCCTalkCommand(255, ref data))
+                {
+                    if (data == null)
+                        return false;
+
+                    if (data.Length < 12)
+                        return false;
+
+                    Inserted = System.BitConverter.ToUInt16(data, 4); 
+                    Accepted = System.BitConverter.ToUInt16(data, 6); 
+                    WrongPath = System.BitConverter.ToUInt16(data, 8); 
+                    Stolen = System.BitConverter.ToUInt16(data, 10); 
+                    Accum = System.BitConverter.ToUInt16(data, 12); 
+                    Rejected = System.BitConverter.ToUInt16(data, 14); 
+
+                    this._sdkcore.Log(LogLevel.Verbose, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEcAZQB0AEEAYwBjAGUAcAB0AGEAbgBjAGUAKAAyACkAIABjAG8AbQBwAGwAZQB0AGUA"));
+                    
+                    return true;
+                }
+            }
+            catch (Exception ex)
+            {
+                this._sdkcore.AddError(c.ac("") + ex.Message);
+                return false;
+            }
+            return false;
+        }
+
+        private double ParseScaledValue(string cname, string s, double val, out bool found)
+        {
+            found = false;
+            int iover = cname.IndexOf(s);
+            double res;
+            switch (iover)
+            {
+                case 0:
+                    string cvalue = cname.Substring(1, 2);
+                    int iK = Convert.ToInt32(cvalue);
+                    res = iK * val / 100;
+                    found = true;
+                    return res;
+                case 1:
+                    cvalue = cname.Substring(0, 1);
+                    iK = Convert.ToInt32(cvalue);
+                    cvalue = cname.Substring(2, 1);
+                    int iP = Convert.ToInt32(cvalue);
+                    res = iK * val + iP * (val / 10);
+                    found = true;
+                    return res;
+                case 2:
+                    cvalue = cname.Substring(0, 2);
+                    iP = Convert.ToInt32(cvalue);
+                    res = iP * val;
+                    found = true;
+                    return res;
+            }
+            return 0;
+        }
+
+        public int MaxCoins
+        {
+            get { return 16; }
+        }
+
+        public override void SetCurrencyEnabled(string CurrencyPartialName, bool Val)
+        {
+            if (this.coinNames.Count == 0)
+                this.GetCoinName(1);
+
+            for (int i = 0; i < this.coinNames.Count; i++)
+            {
+                string n = (string)this.coinNames[i];
+                if (n != null && n.IndexOf(CurrencyPartialName) != -1)
+                    this.SetCurrencyEnabled(i + 1, Val);
+            }
+        }
+
+        public override int CurrencyCount
+        {
+            get
+            {
+                int icount = 0;
+                for (int i = 0; i < this.coinNames.Count; i++)
+                {
+                    if (this.coinNames[i] != null) icount++;
+                }
+                return icount;
+            }
+        }
+
+        public string GetCoinName(int Cat)
+        {
+            string cname = null;
+            try
+            {
+                this._sdkcore.Log(LogLevel.Verbose, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEcAZQB0AEMAbwBpAG4ATgBhAG0AZQAoADEAKQA="));
+
+                if (this.coinNames[Cat - 1] == null)
+                {
+                    byte[] data = new byte[1];
+                    data[0] = (byte)Cat;
+                    bool br = SendCCTalkCommand(184, ref data);
+
+                    if (br == false)
+                        return null;
+
+                    if (data == null)
+                        return null;
+
+                    if (data.Length < 6) return null;
+
+                    cname = Encoding.ASCII.GetString(data, 4, 6);
+                    cname = cname.Trim();
+                    this.coinNames[Cat - 1] = cname;
+
+                    this._sdkcore.Log(LogLevel.Verbose, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEcAZQB0AEMAbwBpAG4ATgBhAG0AZQAoADIAKQAsAA==") + this.coinNames[Cat - 1]);
+
+                }
+                else
+                    return (string)this.coinNames[Cat - 1];
+            }
+            catch (Exception ex)
+            {
+                this._sdkcore.AddError(c.ac("") + ex.Message);
+            }
+            if (cname != null && cname.Length > 0)
+                return cname.Trim();
+            else
+                return null;
+        }
+
+        public override void Poll()
+        {
+            if (!this.PollStarted)
+                return;
+
+            if (this.stopPolling == true)
+                return;
+
+            this._sdkcore.Log(LogLevel.Verbose, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAFAAbwBsAGwAKABzAHQAYQByAHQAKQA="));
+
+            try
+            {
+                byte[] data = null;
+                if (SendCCTalkData(229, ref data) == false)
+                {
+                    this._sdkcore.AddError(c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAFAAbwBsAGwAKAApADoAIABmAGEAaQBsAGUAZAAsACAAIwA=") + this.SerialNumber);
+                    return;
+                }
+
+                this.eventCounter = data[4];
+
+                bool reset = false;
+                if (this.eventCounter == 0)
+                {
+                    this.lastEventCounter = 0;
+                    reset = true;
+                }
+
+                int iover = (this.eventCounter - this.lastEventCounter);
+                if (iover < 0) iover = 256 + iover-1;
+                this.lastEventCounter = this.eventCounter;
+
+                if (iover > 5)
+                {
+                    this._sdkcore.AddError(c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAFAAbwBsAGwAKAApADoAIABmAGEAaQBsAGUAZAAsACAAdABvAG8AIABtAGEAbgB5ACAAZQB2AGUAbgB0AHMA"));
+                    iover = 5;
+                }
+
+
+                if (reset)
+                {
+                    this.StatusUpdate(this.DeviceType, this.SerialNumber, 0, "", 0, Status.ESTATE);
+                    return;
+                }
+
+                ErrorCode = 0;
+                for (int iind = 5; iind < iover * 2 + 5; iind += 2)
+                {
+                    byte icnt = data[iind];
+                    if ((int)icnt == 0)
+                    {
+                        byte stts = data[iind + 1];
+                        ErrorCode = stts;
+                        //Alarms
+                        if (ErrorCode != 0)
+                        {
+                            this.StatusUpdate(this.DeviceType, this.SerialNumber, 0, c.ac("RQByAHIAbwByAA=="), -1, Status.ALARM);
+                            this._sdkcore.Log(LogLevel.Info, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAFAAbwBsAGwAKABlAHIAcgBvAHIAKQA="));
+                        }
+                    }
+                    else
+                    {
+                        //there was something in !! :)
+                        if (this.coinNames[icnt - 1] == null)
+                            this.coinNames[icnt - 1] = this.GetCoinName(icnt);
+                        string coinName = (string)this.coinNames[icnt - 1];
+                        double dbl = this.GetCurrencyValue(icnt);
+
+                        this.StatusUpdate(this.DeviceType,this.SerialNumber, (int)icnt, coinName, dbl, Status.CASH);
+                        this._sdkcore.Log(LogLevel.Info, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAFAAbwBsAGwAKABvAGsAKQAsAA==") + coinName);
+                    }
+                }                    
+
+            }
+            catch (Exception ex)
+            {
+                this._sdkcore.AddError(c.ac("") + ex.Message);
+            }
+
+            return;
+        }
+
+        public override string ErrorDescription
+        {
+            get
+            {               
+                string token = c.ac("TgBPACAARABFAFMAQwBSAEkAUABUAEkATwBOAA==");
+
+                if (ErrorCode >= 128 && ErrorCode <= 159)
+                    return c.ac("QwBPAEkATgAoAFMAKQAgAEkATgBIAEkAQgBJAFQARQBEAA==");
+                else
+                    switch ((int)ErrorCode)
+                    {
+                        case 0:
+                            token = c.ac("TgBVAEwATAAgAEUAVgBFAE4AVAA=");
+                            break;
+                        case 1:
+                            token = c.ac("UgBFAEoARQBDAFQAIABDAE8ASQBOAA==");
+                            break;
+                        case 2:
+                            token = c.ac("SQBOAEgASQBCAEkAVAAgAEMATwBJAE4A");
+                            break;
+                        case 3:
+                            token = c.ac("TQBVAEwAVABJAFAATABFACAAVwBJAE4ARABPAFcA");
+                            break;
+                        case 4:
+                            token = c.ac("VwBBAEsARQAgAFQASQBNAEUATwBVAFQA");
+                            break;
+                        case 5:
+                            token = c.ac("VgBBAEwASQBEAEEAVABPAFIAIABUAEkATQBFAE8AVQBUAA==");
+                            break;
+                        case 6:
+                            token = c.ac("QwBSAEUAUwBJAFQAIABTAEUATgBTAE8AUgAgAFQASQBNAEUATwBVAFQA");
+                            break;
+                        case 7:
+                            token = c.ac("UwBPAFIAVABFAFIAIABPAFAAVABPACAAVABJAE0ARQBPAFUAVAA=");
+                            break;
+                        case 8:
+                            token = c.ac("UwBFAEMATwBOAEQAIABDAEwATwBTAEUAIABDAE8ASQBOACAARQBSAFIATwBSAA==");
+                            break;
+                        case 9:
+                            token = c.ac("QQBDAEMARQBQAFQAIABHAEEAVABFACAATgBPAFQAIABSAEUAQQBEAFkA");
+                            break;
+                        case 10:
+                            token = c.ac("QwBSAEUARABJAFQAIABTAEUATgBTAE8AUgAgAE4ATwBUACAAUgBFAEEARABZAA==");
+                            break;
+                        case 11:
+                            token = c.ac("UwBPAFIAVABFAFIAIABOAE8AVAAgAFIARQBBAEQAWQA=");
+                            break;
+                        case 12:
+                            token = c.ac("UgBFAEoARQBDAFQAIABDAE8ASQBOACAATgBPAFQAIABDAEwARQBBAFIARQBEAA==");
+                            break;
+                        case 13:
+                            token = c.ac("VgBBAEwASQBEAEEAVABJAE8ATgAgAFMARQBOAFMATwBSACAATgBPAFQAIABSAEUAQQBEAFkA");
+                            break;
+                        case 14:
+                            token = c.ac("QwBSAEUARABJAFQAIABTAEUATgBTAE8AUgAgAEIATABPAEMASwBFAEQA");
+                            break;
+                        case 15:
+                            token = c.ac("UwBPAFIAVABFAFIAIABPAFAAVABPACAAQgBMAE8AQwBLAEUARAA=");
+                            break;
+                        case 16:
+                            token = c.ac("QwBSAEUARABJAFQAIABTAEUATgBTAE8AUgAgAEUAUgBSAE8AUgA=");
+                            break;
+                        case 17:
+                            token = c.ac("QwBPAEkATgAgAEcATwBJAE4ARwAgAEIAQQBDAEsAVwBBAFIARABTAA==");
+                            break;
+                        case 18:
+                            token = c.ac("QwBPAEkATgAgAFQATwBPACAARgBBAFMAVAA=");
+                            break;
+                        case 19:
+                            token = c.ac("QwBPAEkATgBUACAAVABPAE8AIABTAEwATwBXAA==");
+                            break;
+                        case 20:
+                            token = c.ac("QwAuAE8ALgBTACAATQBFAEMASABOAEkAUwBNACAAQQBDAFQASQBWAEEAVABFAEQA");
+                            break;
+                        case 21:
+                            token = c.ac("RABDAEUAIABPAFAAVABPACAAVABJAE0ARQBPAFUAVAA=");
+                            break;
+                        case 22:
+                            token = c.ac("RABDAEUAIABPAFAAVABPACAATgBPAFQAIABTAEUARQBOAA==");
+                            break;
+                        case 23:
+                            token = c.ac("QwBSAEUAQQBEAEkAVAAgAFMARQBOAFMATwBSACAAUgBFAEEAQwBIAEUARAAgAFQATwBPACAARQBBAFIATABZAA==");
+                            break;
+                        case 24:
+                            token = c.ac("UgBFAEoARQBDAFQAIABDAE8ASQBOACgAUgBFAFAARQBBAFQARQBEACAAUwBFAFEAVQBFAE4AVABJAEEATAAgAFQAUgBJAFAAKQA=");
+                            break;
+                        case 25:
+                            token = c.ac("UgBFAEoARQBDAFQAIABTAEwAVQBHAA==");
+                            break;
+                        case 26:
+                            token = c.ac("UgBFAEoARQBDAFQAIABTAEUATgBTAE8AUgAgAEIATABPAEMASwBFAEQA");
+                            break;
+                        case 27:
+                            token = c.ac("RwBBAE0ARQBTACAATwBWAEUAUgBMAE8AQQBEAA==");
+                            break;
+                    }
+
+                return token;
+            }
+        }
+
+    }
+
+}

@@ -1,0 +1,16 @@
+namespace DORSAREN
+{
+	public enum FtpAction 
+	{ 
+		ListDirectory, 
+		ListDirectoryDetail, 
+		Upload, 
+		Download, 
+		FtpDelete, 
+		FtpFileExists, 
+		GetFileSize, 
+		FtpRename, 
+		FtpCreateDirectory, 
+		FtpDeleteDirectory 
+	}
+}

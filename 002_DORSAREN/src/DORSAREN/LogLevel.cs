@@ -1,0 +1,10 @@
+namespace DORSAREN
+{
+	public enum LogLevel
+	{
+		none = 0,
+		error = 1,
+		info = 2,
+		all = 3
+	}
+}

@@ -1,0 +1,522 @@
+using System;
+using System.Collections;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using MSRemoteLib;
+
+namespace DORSAREN
+{
+	//this class is used for Note Readers.
+    public class NoteReader : PollableDevice
+	{
+        #region Constructor, Destructor
+
+        static NoteReader()
+		{
+        }
+        #endregion
+
+		#region Constants
+		public const int CouponIndex = 255;
+		#endregion
+
+		#region Fields
+		private int m_LastCreditCatNo;
+		private Hashtable m_Name;
+        // Event trigger when the note is fed in the Note Reader
+        private CoinOrNoteEventDelegate m_NoteFeedEvent;
+        private ProgressDel m_pd;
+        private bool CheckDevice = false;
+		#endregion
+
+		#region Properties
+        public event CoinOrNoteEventDelegate NoteFeedEvent
+        {
+            add
+            {
+                m_NoteFeedEvent = (CoinOrNoteEventDelegate)Delegate.Combine(m_NoteFeedEvent, value);
+            }
+            remove
+            {
+                m_NoteFeedEvent = (CoinOrNoteEventDelegate)Delegate.Remove(m_NoteFeedEvent, value);
+            }
+        }
+        public event ProgressDel ProgressEvent
+        {
+            add
+            {
+                m_pd = (ProgressDel)Delegate.Combine(m_pd, value);
+            }
+            remove
+            {
+                m_pd = (ProgressDel)Delegate.Remove(m_pd, value);
+            }
+        }
+        //CurrencyCount is inherited from PollableDevice
+        public override int CurrencyCount
+        {
+            get
+            {
+                return m_Name.Count;
+            }
+        }
+		#endregion
+
+		#region Communications
+		public override void StartPolling()
+		{
+		    base.StartPolling();
+		}
+
+        //for Note Readers we need to query the attached peripheral to find out which notes are currently supported
+        //(counts coupon as a separate type along with each separate note)
+        public override void IniDevice()
+		{
+			try
+			{
+			    m_LastCreditCatNo = -1;
+
+				//get credit definitions
+				byte[] Data = new byte[1];	//get info
+				if (!SendCCTalkCommand(0xf7, ref Data))
+					return;
+
+				int NoteCount = Data[4];
+
+                byte ByCategoryCheck = 0x00;
+                byte ByCategoryCheckSum = 0x00;
+                bool firstTime = false;
+
+				//get description of each, including Coupon (255)
+				for (int Cat = 0; Cat < NoteCount; Cat++)
+				{
+					Data = new byte[1];
+					Data[0] = (byte)Cat;
+					if (!SendCCTalkCommand(0x9d, ref Data))
+						return;
+
+
+					string Name = Encoding.ASCII.GetString(Data, 4, 7);
+                    if (Name != Domino.Text.A("LgAuAC4ALgAuAC4ALgA="))
+                    {
+						m_Name[Cat - 1] = Name;
+                        if (!firstTime)
+                        {
+                            ByCategoryCheck = Data[4];
+                            ByCategoryCheckSum = Data[5];
+                            firstTime = true;
+                        }
+                    }
+				}
+
+				Data = new byte[1];
+				Data[0] = CouponIndex;
+
+				if (!SendCCTalkCommand(0x9d, ref Data))
+					return;
+
+				string CouponName = Encoding.ASCII.GetString(Data, 4, 7);
+                if (CouponName != Domino.Text.A("LgAuAC4ALgAuAC4ALgA="))
+				{
+					//its a coupon
+					m_Name[CouponIndex - 1] = CouponName;
+					CheckDevice = true;
+				}
+                
+                Data = new byte[2];
+                Data[0] = ByCategoryCheck;
+                Data[1] = ByCategoryCheckSum;
+
+                if (!SendCCTalkCommand(0x9b, ref Data))
+                    return;
+
+
+                long info = 0;
+                if (Data.Length == 9)
+                {
+                    //32-bit
+                    info = BitConverter.ToInt32(Data, 4);
+
+                    byte[] note_info = new byte[4];
+
+                    Array.Copy(Data, 4, note_info, 0, 4);
+
+                    Data = new byte[4];
+                    Data[0] = note_info[0];
+                    Data[1] = note_info[1];
+                    Data[2] = note_info[2];
+                    Data[3] = note_info[3];
+
+
+                }
+                if (Data.Length == 7)
+                {
+                    //16-bit
+                    short s = BitConverter.ToInt16(Data, 4);
+                    byte[] note_shortInfo = new byte[2];
+
+                    Array.Copy(Data, 4, note_shortInfo, 0, 2);
+                    Data = new byte[2];
+                    Data[0] = note_shortInfo[0];
+                    Data[1] = note_shortInfo[1];
+
+
+                }
+                if (!SendCCTalkCommand(0xe7, ref Data))
+                    return;
+                Data = new byte[1];
+                Data[0] = 0x01;
+                
+                if (!SendCCTalkCommand(0xe4, ref Data))
+                    return;
+			}
+			catch (Exception e)
+			{
+				_sdkcore.AddError(Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAEkAbgBpAEQAZQB2AGkAYwBlACgAKQA6AA==") + e.Message);				
+			}
+		}
+
+		//reads the barcode text held by the note reader, if coupons are supported
+		private string CheckifAccepted()
+		{
+			if (!CheckDevice)
+				return null;
+
+			byte[] Data = null;
+			if (!SendCCTalkCommand(0x81, ref Data))	//0x81 is read barcode data
+				return null;
+
+			return Encoding.ASCII.GetString(Data, 4, Data[1]);
+		}
+
+        //sets the enabled state of each currency whose name contains the given text
+		public override void SetCurrencyEnabled(string CurrencyPartialName, bool Val)
+		{
+            bool Found = false;
+            byte[] Data = null;
+
+            if (!SendCCTalkCommand(0xe6, ref Data))
+                return;
+
+            bool checkinfo = (Data.Length == 9) ? true : false;
+            ushort info = 0;
+            int info32 = 0;
+            byte[] b = new byte[2];
+            byte[] b32 = new byte[4];
+
+            if (Data.Length == 9)
+            {
+                //32-bit
+                info32 = BitConverter.ToInt32(Data, 4);
+
+            }
+            else
+            {
+                //16-bit
+                info = BitConverter.ToUInt16(Data, 4);
+            }
+            
+
+            foreach (int Cat in m_Name.Keys)
+			{
+				if (m_Name[Cat].ToString().IndexOf(CurrencyPartialName) != -1)
+				{
+					Found = true;
+					
+                    if (checkinfo)
+                    {
+                        SetBit32(ref info32,Cat, Val);
+                    }
+                    else
+                    {
+                        SetBit16(ref info, Cat, Val);
+                    }
+				}
+			}
+
+			if (!Found)
+				throw new Exception(Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFMAZQB0AEMAdQByAHIAZQBuAGMAeQBFAG4AYQBiAGwAZQBkACgAKQAgAHQAaABlACAAYwB1AHIAcgBlAG4AYwB5ACAA") +
+								CurrencyPartialName + Domino.Text.A("IABuAG8AdAAgAGYAbwB1AG4AZAA="));
+            
+            if (checkinfo)
+            {
+                byte[] bytes = BitConverter.GetBytes(info32);
+                b32[0] = bytes[0];
+                b32[1] = bytes[1];
+                b32[2] = bytes[2];
+                b32[3] = bytes[3];
+                if (!SendCCTalkCommand(0xe7, ref b32))
+                    return;
+            }
+            else
+            {
+                byte[] bytes = BitConverter.GetBytes(info);
+                b[0] = bytes[0];
+                b[1] = bytes[1];
+                if (!SendCCTalkCommand(0xe7, ref b))
+                    return;
+            }
+		}
+
+        //sends a request to take the note from escrow to the cache box
+        public void SendToCacheBox()
+		{
+			try
+			{
+				//route note to the stacker
+				byte[] Data = new byte[1];
+				Data[0] = 0x01;
+
+                if (!SendCCTalkCommand(0x9a, ref Data))
+					return;
+
+                _sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFMAZQBuAGQAVABvAEMAYQBjAGgAZQBCAG8AeAAoACkA"));
+			}
+			catch (Exception e)
+			{
+				_sdkcore.AddError(Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFMAZQBuAGQAVABvAEMAYQBjAGgAZQBCAG8AeAAoACkAOgA=") + e.Message);				
+			}
+		}
+		#endregion
+
+		//return text description of note where cat is the index which is Note Catgeory-1
+		public string GetNoteName(int Cat)
+		{
+			if (!m_Name.ContainsKey(Cat - 1))
+				return null;
+
+			string name = (string)m_Name[Cat - 1];
+			if (name != null)
+			{
+				name = name.Trim();
+				if (name.Length == 0)
+					name = null;
+			}
+			return name;
+		}
+
+
+		//gets the note value of the position in the cat matrix tell us what a note is worth.  This is used to calc dollar values.  
+        public virtual double GetNoteValue(int Cat)
+        {
+            int id = 0;
+            try
+            {
+                if (Cat > 0)
+                {
+                    string name = (string)m_Name[Cat - 1];
+
+                    Regex r = new Regex(Domino.Text.A("WwBeADAALQA5AF0A"));
+                    string[] s = r.Split(name);
+                    string price = null;
+                    foreach (string str in s)
+                    {
+                        string tmp = str;
+                        if (tmp != null)
+                        {
+                            tmp = tmp.Trim();
+                            if (tmp.Length != 0)
+                            {
+                                price = tmp;
+                                break;
+                            }
+                        }
+                    }
+                    id = Int32.Parse(price);
+                }
+                else
+                    return -1;
+            }
+            catch (Exception ex)
+			{
+	            _sdkcore.AddError(Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAEcAZQB0AE4AbwB0AGUAVgBhAGwAdQBlACgAKQA6AA==") + ex.Message);				
+			}
+            _sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAEcAZQB0AE4AbwB0AGUAVgBhAGwAdQBlACgAKQA=") + id.ToString());
+            return id;
+        }
+
+        //sends a request to return a note (from short escrow) (ccTalk)
+		public void ReturnNote()
+		{
+			byte[] Data = new byte[1];
+			Data[0] = 0x00;
+
+            if (!SendCCTalkCommand(0x9A, ref Data))
+				return;
+
+            _sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFIAZQB0AHUAcgBuAE4AbwB0AGUAKAApAA=="));
+		}
+
+        //this sends a request to keep holding the note in escrow
+        public void KeepHoldingNote()
+        {
+            byte[] Data = new byte[1];
+            Data[0] = CouponIndex;
+
+            if (!SendCCTalkCommand(0x9A, ref Data))
+                return;
+
+            _sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAEsAZQBlAHAASABvAGwAZABpAG4AZwBOAG8AdABlACgAKQA="));
+        }
+
+        //polls the device for status
+        public override void Poll()
+		{
+            if (!PollStarted)
+                return;
+
+			byte[] Response = null;
+			_sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKAApACAAcwB0AGEAcgB0AA=="));
+
+			try
+			{
+                if (!SendCCTalkData(0x9f, ref Response))
+                {
+                    ErrorCode = 1000;
+                    RaiseCoinOrNoteEvent(DeviceType, SerialNumber, 0, "", -1, Status.ERROR1);
+                    return;
+                }
+
+                if (Response.Length < 7)
+                {
+                    if (Response[3] == 0x06)
+                        return;
+                }
+
+				//parse actual status
+				int Last = Response[4];
+				if (Last == 0x00)
+				{
+					m_LastCreditCatNo = Last;
+					ErrorCode = 1001;
+                    RaiseCoinOrNoteEvent(DeviceType, SerialNumber, 0, Domino.Text.A("TgBvAHQAZQByAGUAYQBkAGUAcgAgAFIAZQBzAGUAdAAoAHAAbwB3AGUAcgApAA=="), 0, Status.SENT_TO_CACHE_BOX);
+					return;
+				}
+
+				//the first poll only records the event counter
+				if (m_LastCreditCatNo == -1)
+                {
+                    m_LastCreditCatNo = Last;
+					return;
+				}
+
+				int New = Last;
+
+				int Delta = New - m_LastCreditCatNo;
+				if (Delta < 0)
+					Delta = 0x100 + Delta - 1;
+
+				m_LastCreditCatNo = Last;
+
+				if (Delta > 5)
+					Delta = 5;
+
+				//go through each transaction backwards to build up credit
+                if (Delta > 0)
+                {
+                    for (int d = Delta - 1; d > -1; d--)
+					{
+						int i = (d * 2) + 5;
+						byte cat = Response[i];	//note catagory
+						byte evt = Response[i + 1];	//event code (credit, escrow etc)
+
+						if (cat > 0)
+						{
+							//cat=n+1 where n is position because catagory starts at 1
+							int ctgry = cat;
+
+							double v = GetNoteValue(ctgry);
+							switch (evt)
+							{
+								case 0x00: //credit
+								    if (cat == CouponIndex)
+                                        RaiseCoinOrNoteEvent(DeviceType, SerialNumber, ctgry, (string)m_Name[cat - 1], 0, Status.CREDIT);
+								    else
+                                        RaiseCoinOrNoteEvent(DeviceType, SerialNumber, ctgry, (string)m_Name[cat - 1], v, Status.CREDIT);
+									_sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKAAxACkALAA=") + SerialNumber + Domino.Text.A("LAA=") + cat + Domino.Text.A("LAA=") + Status.SENT_TO_CACHE_BOX);
+								    break;
+								case 0x01:	//note is in escrow
+									if (cat == CouponIndex)
+                                        RaiseCoinOrNoteEvent(DeviceType, SerialNumber, ctgry, (string)m_Name[cat - 1], 0, Status.BILL_HELD_IN_ESCROW);
+									else
+                                        RaiseCoinOrNoteEvent(DeviceType, SerialNumber, ctgry, (string)m_Name[cat - 1], v, Status.BILL_HELD_IN_ESCROW);
+									_sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKAAyACkALAA=") + SerialNumber + Domino.Text.A("LAA=") + cat + Domino.Text.A("LAA=") + Status.BILL_HELD_IN_ESCROW);
+									break;
+							}
+							Thread.Sleep(100);
+						}
+						else
+						{
+							//status and error events
+							ErrorCode = evt;
+							switch (evt)
+							{
+								case 20: //barcode ticket
+									string barcode = CheckifAccepted();
+                                    RaiseCoinOrNoteEvent(DeviceType, SerialNumber, -1, barcode, -1, Status.BARCODE);
+									_sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKABpAG4AZgBvACkALAA=") + SerialNumber + Domino.Text.A("LAA=") + cat + Domino.Text.A("LAA=") + Status.BARCODE);
+									break;
+								case 0x00:
+                                    RaiseCoinOrNoteEvent(DeviceType, SerialNumber, cat, (string)m_Name[cat - 1], -1, Status.MASTER_INHIBIT);
+									_sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKABpAG4AZgBvACkALAA=") + SerialNumber + Domino.Text.A("LAA=") + cat + Domino.Text.A("LAA=") + Status.MASTER_INHIBIT);
+									break;
+								case 0x01:
+                                    RaiseCoinOrNoteEvent(DeviceType, SerialNumber, cat, (string)m_Name[cat - 1], -1, Status.BILL_RETURNED);
+									_sdkcore.Log(LogLevel.LogError, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKABlAHIAcgBvAHIAMQApACwA") + SerialNumber + Domino.Text.A("LAA=") + cat + Domino.Text.A("LAA=") + Status.BILL_RETURNED);
+									break;
+								default:
+                                    RaiseCoinOrNoteEvent(DeviceType, SerialNumber, 0, "", -1, Status.ERROR1);
+									_sdkcore.Log(LogLevel.LogError, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKABlAHIAcgBvAHIAMgApACwA") + SerialNumber + Domino.Text.A("LAA=") + cat + Domino.Text.A("LAA=") + Status.BILL_RETURNED);
+									break;
+							}
+						}
+					}
+                }
+			}
+			catch (Exception ex)
+			{
+				_sdkcore.AddError(Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKAApADoA") + ex.Message);
+			}
+		}
+
+		public override string ErrorDescription
+		{
+			get
+			{
+				string err = Domino.Text.A("TgBPACAARABFAFMAQwBSAEkAUABUAEkATwBOAA==");
+
+                switch (ErrorCode)
+				{
+					case 2:
+					case 3: err = Domino.Text.A("SQBOAFYAQQBMAEkARAAgAEIASQBMAEwA"); break;
+					case 4:
+					case 5: err = Domino.Text.A("SQBOAEgASQBCAEkAVABFAEQAIABCAEkATABMAA=="); break;
+					case 6:
+					case 7: err = Domino.Text.A("QgBJAEwATAAgAEoAQQBNAE0ARQBEACAASQBOACAAUwBUAEEAQwBLAEUAUgA="); break;
+					case 8: err = Domino.Text.A("QgBJAEwATAAgAFAAVQBMAEwARQBEACAAQgBBAEMASwBXAEEAUgBEAFMA"); break;
+					case 9: err = Domino.Text.A("QgBJAEwATAAgAFQAQQBNAFAARQBSAA=="); break;
+					case 10: err = Domino.Text.A("UwBUAEEAQwBLAEUAUgAgAE8ASwA="); break;
+					case 11: err = Domino.Text.A("UwBUAEEAQwBLAEUAUgAgAFIARQBNAE8AVgBFAEQA"); break;
+					case 12: err = Domino.Text.A("UwBUAEEAQwBLAEUAUgAgAEkATgBTAEUAUgBUAEUARAA="); break;
+					case 13: err = Domino.Text.A("UwBUAEEAQwBLAEUAUgAgAEYAQQBVAEwAVABZAA=="); break;
+					case 14: err = Domino.Text.A("UwBUAEEAQwBLAEUAUgAgAEYAVQBMAEwA"); break;
+					case 15: err = Domino.Text.A("UwBUAEEAQwBLAEUAUgAgAEoAQQBNAE0ARQBEAA=="); break;
+					case 16: err = Domino.Text.A("QgBJAEwATAAgAEoAQQBNAE0ARQBEACAASQBOACAAVABSAEEATgBTAFAATwBSAFQA"); break;
+					case 17: err = Domino.Text.A("TwBQAFQATwAgAEYAUgBBAFUARAAgAEQARQBUAEUAQwBUAEUARAA="); break;
+					case 18: err = Domino.Text.A("UwBUAFIASQBOAEcAIABGAFIAQQBVAEQAIABEAEUAVABFAEMAVABFAEQA"); break;
+                    case 20: err = Domino.Text.A("QgBBAFIAQwBPAEQARQAgAEQARQBUAEUAQwBUAEUARAA="); break;
+                    case 21: err = Domino.Text.A("VQBOAEsATgBPAFcATgAgAEIASQBMAEwAIABTAFQAQQBDAEsARQBEAA=="); break;
+
+                    case 1000: err = Domino.Text.A("QwBPAE0ATQBTACAARQBSAFIATwBSACgAVABJAE0ARQBPAFUAVAApAA=="); break;	//our own timeout
+                    case 1001: err = Domino.Text.A("UgBFAFMARQBUAF8ATwBOAF8AUABPAFcARQBSAF8ATwBOACAAKAAgAEUAVgBFAE4AVAAgAEMATwBVAE4AVABFAFIAIAAwACAAKQA="); break;
+					default:
+						break;
+				}
+
+                return err;
+			}
+
+		}
+	}
+}

@@ -1,0 +1,5 @@
+namespace DORSAREN
+{
+	public enum Protocols : int
+	{ cctalk = 0, nama = 1 }
+}

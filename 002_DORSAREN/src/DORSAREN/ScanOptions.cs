@@ -1,0 +1,8 @@
+namespace DORSAREN
+{
+	public enum ScanOptions
+	{
+		FullScan = 0,
+		OnlyCollect
+	}
+}

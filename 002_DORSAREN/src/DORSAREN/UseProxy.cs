@@ -1,0 +1,5 @@
+namespace DORSAREN
+{
+	public enum UseProxy
+	{ NotProxy, UseDefaultProxy, UseProxy }
+}
