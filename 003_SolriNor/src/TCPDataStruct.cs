@@ -277,7 +277,7 @@ namespace SolriNor
 					continue ;
 				TcpPortInfo tpi = new TcpPortInfo() ;
 				tpi.CCTalkSupported = Convert.ToByte (opi.IsProtocolSupported (ProtocolType.CCTalk)) ;
-                tpi.NamaSupported = Convert.ToByte(opi.IsProtocolSupported(ProtocolType.NSP));
+                tpi.NamaSupported = Convert.ToByte(opi.IsProtocolSupported(ProtocolType.Brasanix));
 				byte[] branr = Encoding.ASCII.GetBytes (opi.PortName) ;
 				Array.Copy (branr, 0, tpi.PortName, 0, branr.Length) ;
 

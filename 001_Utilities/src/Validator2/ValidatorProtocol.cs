@@ -224,7 +224,7 @@ namespace Validator2
                     catch (Exception ex)
                     {
 
-                        Logger.Log(ErrorLevel.INFO, Port.PortName + StringDecoder.DecodeString(""));
+                        Logger.Log(ErrorLevel.INFO, Port.PortName + StringDecoder.Decode(""));
                     }
                     if (blrDate < 390)
                     {
@@ -232,14 +232,14 @@ namespace Validator2
                     }
 
 
-                    Logger.Log(ErrorLevel.INFO, this.Port.PortName + StringDecoder.DecodeString(""));
+                    Logger.Log(ErrorLevel.INFO, this.Port.PortName + StringDecoder.Decode(""));
 
                     return lst;
                 }
             }
             catch (Exception ex)
             {
-                Logger.Log(ErrorLevel.INFO, this.Port.PortName + StringDecoder.DecodeString("") + ex.Message);
+                Logger.Log(ErrorLevel.INFO, this.Port.PortName + StringDecoder.Decode("") + ex.Message);
                 return null;
             }
         }
@@ -257,7 +257,7 @@ namespace Validator2
                 #region Response
 
                     ret = ResponseType.AK;
-                    Logger.Log(ErrorLevel.INFO, StringDecoder.DecodeString("TgBhAG0AYQAgAEEASwAsAA==") + GetTotalTime());
+                    Logger.Log(ErrorLevel.INFO, StringDecoder.Decode("TgBhAG0AYQAgAEEASwAsAA==") + GetTotalTime());
 
 
                     break;
@@ -267,7 +267,7 @@ namespace Validator2
                 #region Response
 
                     ret = ResponseType.RETRANSMIT;
-                    Logger.Log(ErrorLevel.INFO, StringDecoder.DecodeString("TgBhAG0AYQAgAFIARQBUAFIAQQBOAFMATQBJAFQALAA=") + GetTotalTime());
+                    Logger.Log(ErrorLevel.INFO, StringDecoder.Decode("TgBhAG0AYQAgAFIARQBUAFIAQQBOAFMATQBJAFQALAA=") + GetTotalTime());
                     break;
 
                 #endregion
@@ -276,7 +276,7 @@ namespace Validator2
                 #region Response
 
                     ret = ResponseType.NAK;
-                    Logger.Log(ErrorLevel.INFO, StringDecoder.DecodeString("TgBhAG0AYQAgAE4AQQBLACwA") + GetTotalTime());
+                    Logger.Log(ErrorLevel.INFO, StringDecoder.Decode("TgBhAG0AYQAgAE4AQQBLACwA") + GetTotalTime());
                     break;
 
                 #endregion
@@ -286,7 +286,7 @@ namespace Validator2
                 #region Response
 
                     ret = ResponseType.BUSY;
-                    Logger.Log(ErrorLevel.INFO, StringDecoder.DecodeString("TgBhAG0AYQAgAEIAVQBTAFkALAA=") + GetTotalTime());
+                    Logger.Log(ErrorLevel.INFO, StringDecoder.Decode("TgBhAG0AYQAgAEIAVQBTAFkALAA=") + GetTotalTime());
 
                     break;
 
@@ -296,7 +296,7 @@ namespace Validator2
                 #region Response
 
                     ret = ResponseType.BAD_PARAM;
-                    Logger.Log(ErrorLevel.INFO, StringDecoder.DecodeString("TgBhAG0AYQAgAEIAQQBEAF8AUABBAFIAQQBNACwA") + GetTotalTime());
+                    Logger.Log(ErrorLevel.INFO, StringDecoder.Decode("TgBhAG0AYQAgAEIAQQBEAF8AUABBAFIAQQBNACwA") + GetTotalTime());
                     break;
 
                 #endregion
@@ -322,24 +322,24 @@ namespace Validator2
 
             if (_MachineType == MachineType.not_determined)
             {
-                String OSArchitecture = Environment.GetEnvironmentVariable(StringDecoder.DecodeString(""));
+                String OSArchitecture = Environment.GetEnvironmentVariable(StringDecoder.Decode(""));
                 if (OSArchitecture != null)
                 {
                     _MachineType = MachineType.m64_bit;
 
-                    SettingsHolder s = (SettingsHolder)GetObject(StringDecoder.DecodeString(""));
+                    SettingsHolder s = (SettingsHolder)GetObject(StringDecoder.Decode(""));
                     if (s._UserSettingsHolder.UseUsbDongle)
                     {
                   
 
                         _RxGapTicks = 30;
-                        Logger.Log(ErrorLevel.INFO, StringDecoder.DecodeString("LABOAGEAbQBhACwARABvAG4AZwBsAGUARABlAHAAZQBuAGQAZQBuAHQAVABpAG0AZQBQAGEAcgBhAG0AIAA9ACAAMwAwAA=="));
+                        Logger.Log(ErrorLevel.INFO, StringDecoder.Decode("LABOAGEAbQBhACwARABvAG4AZwBsAGUARABlAHAAZQBuAGQAZQBuAHQAVABpAG0AZQBQAGEAcgBhAG0AIAA9ACAAMwAwAA=="));
                     }
                     else
                     {
                         _RxGapTicks = 10;
 
-                        Logger.Log(ErrorLevel.INFO, StringDecoder.DecodeString("LABOAGEAbQBhACwARABvAG4AZwBsAGUARABlAHAAZQBuAGQAZQBuAHQAVABpAG0AZQBQAGEAcgBhAG0AIAA9ACAAMQAwAA=="));
+                        Logger.Log(ErrorLevel.INFO, StringDecoder.Decode("LABOAGEAbQBhACwARABvAG4AZwBsAGUARABlAHAAZQBuAGQAZQBuAHQAVABpAG0AZQBQAGEAcgBhAG0AIAA9ACAAMQAwAA=="));
                     }
 
 
@@ -359,7 +359,7 @@ namespace Validator2
 
             if (Busy)
             {
-                Logger.Log(ErrorLevel.WARNING, StringDecoder.DecodeString("") + GetTotalTime());
+                Logger.Log(ErrorLevel.WARNING, StringDecoder.Decode("") + GetTotalTime());
                 _ParamContainer.StatusContainer.stat = Status.BUSY;
                 _ParamContainer.ResponseType = ResponseType.BUSY;
            
@@ -375,7 +375,7 @@ namespace Validator2
 
             _ParamContainer.TxData = (byte[])txbytes.Clone();
             int level = 0;
-            Logger.Log((ErrorLevel)level, szPortName + StringDecoder.DecodeString("ACAALQAgAA==") + txbytes.Length.ToString() + StringDecoder.DecodeString("LAA=") + BaseProtocol.CodeToHex(txbytes));
+            Logger.Log((ErrorLevel)level, szPortName + StringDecoder.Decode("ACAALQAgAA==") + txbytes.Length.ToString() + StringDecoder.Decode("LAA=") + BaseProtocol.CodeToHex(txbytes));
             if (BaseProtocol.CompareArr(txbytes, new byte[] { 0x08 }))
             {
                 _PauseAfterAck = true;
@@ -426,7 +426,7 @@ namespace Validator2
                 {
                     _ParamContainer.StatusContainer.stat = Status.TIMEOUT;
                     _ParamContainer.ResponseType = ResponseType.ERROR;
-                    LogStatus(BytesReceived.ToString() + StringDecoder.DecodeString("LAA=") + blen.ToString() + StringDecoder.DecodeString("LAA="));
+                    LogStatus(BytesReceived.ToString() + StringDecoder.Decode("LAA=") + blen.ToString() + StringDecoder.Decode("LAA="));
                     if (BytesReceived > 0)
                     {
                         DataRecoverable();
@@ -514,7 +514,7 @@ namespace Validator2
 
         private void LogStatus(string s)
         {
-            string ast = Port.PortName + StringDecoder.DecodeString("LAA=") + s;
+            string ast = Port.PortName + StringDecoder.Decode("LAA=") + s;
             ErrorLevel el = ErrorLevel.ERROR;
             switch (_ParamContainer.StatusContainer.stat)
             {
@@ -531,7 +531,7 @@ namespace Validator2
 
             }
 
-            string ls = ast + StringDecoder.DecodeString("LABOAGEAbQBhAC4AUwBlAG4AZAAoACkALABDAG8AbQBwAGwAZQB0AGUAOgAgAHMAdABhAHQAdQBzAC0A") + _ParamContainer.StatusContainer.stat.ToString() + StringDecoder.DecodeString("LAA=") + GetTotalTime();
+            string ls = ast + StringDecoder.Decode("LABOAGEAbQBhAC4AUwBlAG4AZAAoACkALABDAG8AbQBwAGwAZQB0AGUAOgAgAHMAdABhAHQAdQBzAC0A") + _ParamContainer.StatusContainer.stat.ToString() + StringDecoder.Decode("LAA=") + GetTotalTime();
             Logger.Log(el, ls);
         }
 

@@ -1,0 +1,5 @@
+namespace MSCPLComms
+{
+    public enum ErrorLevel
+    { INFO, WARNING, ERROR }
+}

@@ -1,0 +1,5 @@
+namespace MSCPLComms
+{
+    public enum ParityUsb
+    { Mark, Space }
+}

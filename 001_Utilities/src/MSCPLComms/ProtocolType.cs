@@ -1,0 +1,5 @@
+namespace MSCPLComms
+{
+    public enum ProtocolType
+    { Brasanix, CCTalk }
+}

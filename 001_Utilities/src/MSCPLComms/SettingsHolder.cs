@@ -1,0 +1,12 @@
+namespace MSCPLComms
+{
+    public class SettingsHolder
+    {
+        public UserSettingsHolder _UserSettingsHolder = new UserSettingsHolder();
+    }
+
+    public class UserSettingsHolder
+    {
+        public bool UseUsbDongle;
+    }
+}

@@ -1,0 +1,5 @@
+namespace MSCPLComms
+{
+    public enum Status
+    { BUSY, ERROR, TIMEOUT, OK, INFO }
+}

@@ -1,0 +1,7 @@
+namespace MSCPLComms
+{
+    public class StatusContainer
+    {
+        public Status stat = Status.OK;
+    }
+}
