@@ -1,0 +1,85 @@
+// Part of the device stand-in (see Program.cs): a ccTalk bill validator with an escrow.
+using System;
+
+namespace DeviceStandIn
+{
+    class BillValidator : CCTalkDevice
+    {
+        private const byte CouponType = 255;
+        private string[] _BillIds = { "EU0005A", "EU0010A", "EU0020A", "EU0050A" };
+        private ushort _Inhibits = 0xFFFF;
+        private bool _MasterEnabled = false;
+        private int _Escrow = 0;
+        private string _Barcode = "";
+
+        public BillValidator() : base(40, "Bill Validator", "NV-9", "ITL", 0x0A0B0C)
+        {
+        }
+
+        protected override bool SupportsFirmware
+        {
+            get { return true; }
+        }
+
+        // a bill of the given type goes into escrow
+        public void Note(int type)
+        {
+            lock (this)
+            {
+                _Escrow = type;
+                AddEvent((byte)type, 1);
+            }
+        }
+
+        public void Barcode(string text)
+        {
+            lock (this)
+            {
+                _Barcode = text;
+                AddEvent(0, 20);
+            }
+        }
+
+        protected override byte[] Handle(byte header, byte[] data)
+        {
+            switch (header)
+            {
+                case 159: return BufferedEvents();
+                case 247: return new byte[] { (byte)_BillIds.Length, 1 };
+                case 157:
+                    if (data.Length < 1)
+                        return null;
+                    if (data[0] == CouponType)
+                        return Text("BARCODE");
+                    if (data[0] < 1 || data[0] > _BillIds.Length)
+                        return null;
+                    return Text(_BillIds[data[0] - 1]);
+                case 155: return new byte[] { 100, 0, 2 };
+                case 230: return BitConverter.GetBytes(_Inhibits);
+                case 231:
+                    _Inhibits = BitConverter.ToUInt16(data, 0);
+                    return new byte[0];
+                case 228:
+                    _MasterEnabled = (data[0] & 1) != 0;
+                    return new byte[0];
+                case 154:
+                    if (_Escrow == 0)
+                        return null;
+                    if (data[0] == 1)
+                    {
+                        AddEvent((byte)_Escrow, 0);
+                        _Escrow = 0;
+                    }
+                    else if (data[0] == 0)
+                    {
+                        AddEvent(0, 1);
+                        _Escrow = 0;
+                    }
+                    // 255 keeps holding the bill
+                    return new byte[0];
+                case 129: return Text(_Barcode);
+            }
+            return null;
+        }
+    }
+}
