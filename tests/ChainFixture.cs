@@ -16,14 +16,19 @@ namespace Tests
         public readonly PtyPair CCTalk = new PtyPair("sdk-cct", false);
         public readonly PtyPair Brasanix = new PtyPair("sdk-nsp", false);
         private readonly Process _StandIn;
-        private readonly Process _Module;
+        private Process _Module;
 
         public ChainFixture()
         {
             _StandIn = Start("DeviceStandIn.exe", CCTalk.DevicePath + " " + Brasanix.DevicePath, true);
             _StandIn.StandardOutput.ReadLine();
-            _Module = Start("SerialModule.exe", "\"" + CCTalk.HostPath + ";" + Brasanix.HostPath + "\"", false);
             LogInterProc.GetClientChannel();
+            StartModule();
+        }
+
+        public void StartModule()
+        {
+            _Module = Start("SerialModule.exe", "\"" + CCTalk.HostPath + ";" + Brasanix.HostPath + "\"", false);
             for (int i = 0; i < 100; i++)
             {
                 try
@@ -47,6 +52,12 @@ namespace Tests
             return Process.Start(psi);
         }
 
+        public void StopModule()
+        {
+            _Module.Kill();
+            _Module.WaitForExit();
+        }
+
         // a line on the stand-in's standard input
         public void StandIn(string line)
         {
@@ -62,9 +73,8 @@ namespace Tests
 
         public void Dispose()
         {
-            _Module.Kill();
+            StopModule();
             _StandIn.Kill();
-            _Module.WaitForExit();
             _StandIn.WaitForExit();
             CCTalk.Dispose();
             Brasanix.Dispose();

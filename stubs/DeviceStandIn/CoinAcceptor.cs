@@ -15,8 +15,8 @@ namespace DeviceStandIn
 
         public CoinAcceptor() : base(2, "Coin Acceptor", "SP-2", "STI", 0x563412)
         {
-            string[] ids = { "EU005A", "EU010A", "EU020A", "EU050A", "EU100A", "EU200A" };
-            string[] labels = { "5 CENT", "10 CENT", "20 CENT", "50 CENT", "1 EURO", "2 EURO" };
+            string[] ids = { "EU005A", "EU010A", "EU020A", "EU050A", "EU100A", "EU200A", "EU.50B", "HU1K0A" };
+            string[] labels = { "5 CENT", "10 CENT", "20 CENT", "50 CENT", "1 EURO", "2 EURO", "50 CENT B", "1000 FT" };
             ids.CopyTo(_CoinIds, 0);
             labels.CopyTo(_Labels, 0);
         }

@@ -33,14 +33,14 @@ namespace DORSAREN
         {
             this.securityCodeSet = false;
             byte[] response = null;
-            if (!this.ao(1, ref response, false))
+            if (!this.SendCommand(1, ref response, false))
                 return;
         }
 
         public uint TestHopper()
         {
             byte[] response = null;
-            if (!this.ao(163, ref response, false))
+            if (!this.SendCommand(163, ref response, false))
                 return 0U;
             return BitConverter.ToUInt16(response, 4);
         }

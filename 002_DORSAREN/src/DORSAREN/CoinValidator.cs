@@ -43,7 +43,7 @@ namespace DORSAREN
         {
             get
             {
-                return this._ProductCode.IndexOf(c.ac("UwBQAC0AMgA=")) != -1;
+                return this._ProductCode.IndexOf(StringDecoder.Decode("UwBQAC0AMgA=")) != -1;
             }
         }
 
@@ -51,7 +51,7 @@ namespace DORSAREN
         {
             try
             {
-                this._sdkcore.Log(LogLevel.Verbose, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEkAbgBpAHQAKAApAA=="));
+                this._sdkcore.Log(LogLevel.all, StringDecoder.Decode("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEkAbgBpAHQAKAApAA=="));
 
                 byte[] data = null;
                 bool br = SendCCTalkCommand(1, ref data);
@@ -59,11 +59,11 @@ namespace DORSAREN
                 if (br == false)
                     return;
 
-                this._sdkcore.Log(LogLevel.Verbose, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEkAbgBpAHQAKAAyACkAIABjAG8AbQBwAGwAZQB0AGUA"));               
+                this._sdkcore.Log(LogLevel.all, StringDecoder.Decode("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEkAbgBpAHQAKAAyACkAIABjAG8AbQBwAGwAZQB0AGUA"));               
             }
             catch (Exception ex)
             {
-                this._sdkcore.AddError(c.ac("") + ex.Message);
+                this._sdkcore.AddError(StringDecoder.Decode("") + ex.Message);
             }
             return;
         }
@@ -73,7 +73,7 @@ namespace DORSAREN
             string cname = null;
             try
             {
-                this._sdkcore.Log(LogLevel.Verbose, c.ac("UwBQAFYAYQBsAGkAZABhAHQAbwByAC4ARwBlAHQAQwBvAGkAbgBMAGEAYgBlAGwAKAAxACkA"));
+                this._sdkcore.Log(LogLevel.all, StringDecoder.Decode("UwBQAFYAYQBsAGkAZABhAHQAbwByAC4ARwBlAHQAQwBvAGkAbgBMAGEAYgBlAGwAKAAxACkA"));
 
                 if (this.coinLabels[Cat - 1] == null)
                 {
@@ -93,14 +93,14 @@ namespace DORSAREN
                     cname = cname.Trim();
                     this.coinLabels[Cat - 1] = cname;
 
-                    this._sdkcore.Log(LogLevel.Verbose, c.ac("UwBQAFYAYQBsAGkAZABhAHQAbwByAC4ARwBlAHQAQwBvAGkAbgBOAGEAbQBlACgAMgApACwA") + this.coinLabels[Cat - 1]);
+                    this._sdkcore.Log(LogLevel.all, StringDecoder.Decode("UwBQAFYAYQBsAGkAZABhAHQAbwByAC4ARwBlAHQAQwBvAGkAbgBOAGEAbQBlACgAMgApACwA") + this.coinLabels[Cat - 1]);
                 }
                 else
                     return this.coinLabels[Cat - 1];
             }
             catch (Exception ex)
             {
-                this._sdkcore.AddError(c.ac("") + ex.Message);
+                this._sdkcore.AddError(StringDecoder.Decode("") + ex.Message);
             }
             if (cname != null && cname.Length > 0)
                 return cname.Trim();
@@ -111,7 +111,7 @@ namespace DORSAREN
         public override int PerformSelfCheck(out string Description)
         {
             int iret = base.PerformSelfCheck(out Description);
-            if (this._ProductCode.IndexOf(c.ac("UQBMADMA")) != -1)
+            if (this._ProductCode.IndexOf(StringDecoder.Decode("UQBMADMA")) != -1)
                 if (iret == 3) { iret = 0; Description = ""; }
 
             return iret;
@@ -120,14 +120,14 @@ namespace DORSAREN
         public virtual double GetCurrencyValue(int Cat)
         {
             double res = 0;
-            this._sdkcore.Log(LogLevel.Verbose, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEcAZQB0AEMAdQByAHIAZQBuAGMAeQBWAGEAbAB1AGUAKAAxACkA") + res);
+            this._sdkcore.Log(LogLevel.all, StringDecoder.Decode("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEcAZQB0AEMAdQByAHIAZQBuAGMAeQBWAGEAbAB1AGUAKAAxACkA") + res);
 
             try
             {
                 string cname = this.GetCoinName(Cat);
                 cname = cname.Substring(2, 3);
 
-                int iover = cname.IndexOf(c.ac("LgA="));
+                int iover = cname.IndexOf(StringDecoder.Decode("LgA="));
                 string cover = null;
                 switch (iover)
                 {
@@ -138,7 +138,7 @@ namespace DORSAREN
                         return res;
                 }
 
-                iover = cname.IndexOf(c.ac("bQA="));
+                iover = cname.IndexOf(StringDecoder.Decode("bQA="));
                 switch (iover)
                 {
                     case 2:
@@ -151,13 +151,13 @@ namespace DORSAREN
                 double value;
                 bool found;
 
-                value = ParseScaledValue(cname, c.ac("SwA="), 1000, out found);
+                value = ParseScaledValue(cname, StringDecoder.Decode("SwA="), 1000, out found);
                 if (found) return value;
 
-                value = ParseScaledValue(cname, c.ac("TQA="), 1000000, out found);
+                value = ParseScaledValue(cname, StringDecoder.Decode("TQA="), 1000000, out found);
                 if (found) return value;
 
-                if (cname.IndexOf(c.ac("RwA=")) != -1)
+                if (cname.IndexOf(StringDecoder.Decode("RwA=")) != -1)
                     return 100000000;
 
                 return double.Parse(cname);
@@ -178,7 +178,7 @@ namespace DORSAREN
 
             try
             {
-                this._sdkcore.Log(LogLevel.Verbose, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEcAZQB0AEEAYwBjAGUAcAB0AGEAbgBjAGUAKAApAA=="));
+                this._sdkcore.Log(LogLevel.all, StringDecoder.Decode("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEcAZQB0AEEAYwBjAGUAcAB0AGEAbgBjAGUAKAApAA=="));
 
                 byte[] data = new byte[1];
                 data[0] = 251;
@@ -197,14 +197,14 @@ namespace DORSAREN
                     Accum = System.BitConverter.ToUInt16(data, 12); 
                     Rejected = System.BitConverter.ToUInt16(data, 14); 
 
-                    this._sdkcore.Log(LogLevel.Verbose, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEcAZQB0AEEAYwBjAGUAcAB0AGEAbgBjAGUAKAAyACkAIABjAG8AbQBwAGwAZQB0AGUA"));
+                    this._sdkcore.Log(LogLevel.all, StringDecoder.Decode("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEcAZQB0AEEAYwBjAGUAcAB0AGEAbgBjAGUAKAAyACkAIABjAG8AbQBwAGwAZQB0AGUA"));
                     
                     return true;
                 }
             }
             catch (Exception ex)
             {
-                this._sdkcore.AddError(c.ac("") + ex.Message);
+                this._sdkcore.AddError(StringDecoder.Decode("") + ex.Message);
                 return false;
             }
             return false;
@@ -277,7 +277,7 @@ namespace DORSAREN
             string cname = null;
             try
             {
-                this._sdkcore.Log(LogLevel.Verbose, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEcAZQB0AEMAbwBpAG4ATgBhAG0AZQAoADEAKQA="));
+                this._sdkcore.Log(LogLevel.all, StringDecoder.Decode("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEcAZQB0AEMAbwBpAG4ATgBhAG0AZQAoADEAKQA="));
 
                 if (this.coinNames[Cat - 1] == null)
                 {
@@ -297,7 +297,7 @@ namespace DORSAREN
                     cname = cname.Trim();
                     this.coinNames[Cat - 1] = cname;
 
-                    this._sdkcore.Log(LogLevel.Verbose, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEcAZQB0AEMAbwBpAG4ATgBhAG0AZQAoADIAKQAsAA==") + this.coinNames[Cat - 1]);
+                    this._sdkcore.Log(LogLevel.all, StringDecoder.Decode("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAEcAZQB0AEMAbwBpAG4ATgBhAG0AZQAoADIAKQAsAA==") + this.coinNames[Cat - 1]);
 
                 }
                 else
@@ -305,7 +305,7 @@ namespace DORSAREN
             }
             catch (Exception ex)
             {
-                this._sdkcore.AddError(c.ac("") + ex.Message);
+                this._sdkcore.AddError(StringDecoder.Decode("") + ex.Message);
             }
             if (cname != null && cname.Length > 0)
                 return cname.Trim();
@@ -321,14 +321,14 @@ namespace DORSAREN
             if (this.stopPolling == true)
                 return;
 
-            this._sdkcore.Log(LogLevel.Verbose, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAFAAbwBsAGwAKABzAHQAYQByAHQAKQA="));
+            this._sdkcore.Log(LogLevel.all, StringDecoder.Decode("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAFAAbwBsAGwAKABzAHQAYQByAHQAKQA="));
 
             try
             {
                 byte[] data = null;
-                if (SendCCTalkData(229, ref data) == false)
+                if (SendCCTalkCommand(229, ref data) == false)
                 {
-                    this._sdkcore.AddError(c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAFAAbwBsAGwAKAApADoAIABmAGEAaQBsAGUAZAAsACAAIwA=") + this.SerialNumber);
+                    this._sdkcore.AddError(StringDecoder.Decode("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAFAAbwBsAGwAKAApADoAIABmAGEAaQBsAGUAZAAsACAAIwA=") + this.SerialNumber);
                     return;
                 }
 
@@ -347,14 +347,14 @@ namespace DORSAREN
 
                 if (iover > 5)
                 {
-                    this._sdkcore.AddError(c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAFAAbwBsAGwAKAApADoAIABmAGEAaQBsAGUAZAAsACAAdABvAG8AIABtAGEAbgB5ACAAZQB2AGUAbgB0AHMA"));
+                    this._sdkcore.AddError(StringDecoder.Decode("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAFAAbwBsAGwAKAApADoAIABmAGEAaQBsAGUAZAAsACAAdABvAG8AIABtAGEAbgB5ACAAZQB2AGUAbgB0AHMA"));
                     iover = 5;
                 }
 
 
                 if (reset)
                 {
-                    this.StatusUpdate(this.DeviceType, this.SerialNumber, 0, "", 0, Status.ESTATE);
+                    this.RaiseCoinOrNoteEvent(this.DeviceType, this.SerialNumber, 0, "", 0, Status.RESET);
                     return;
                 }
 
@@ -369,8 +369,8 @@ namespace DORSAREN
                         //Alarms
                         if (ErrorCode != 0)
                         {
-                            this.StatusUpdate(this.DeviceType, this.SerialNumber, 0, c.ac("RQByAHIAbwByAA=="), -1, Status.ALARM);
-                            this._sdkcore.Log(LogLevel.Info, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAFAAbwBsAGwAKABlAHIAcgBvAHIAKQA="));
+                            this.RaiseCoinOrNoteEvent(this.DeviceType, this.SerialNumber, 0, StringDecoder.Decode("RQByAHIAbwByAA=="), -1, Status.ERROR);
+                            this._sdkcore.Log(LogLevel.info, StringDecoder.Decode("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAFAAbwBsAGwAKABlAHIAcgBvAHIAKQA="));
                         }
                     }
                     else
@@ -381,15 +381,15 @@ namespace DORSAREN
                         string coinName = (string)this.coinNames[icnt - 1];
                         double dbl = this.GetCurrencyValue(icnt);
 
-                        this.StatusUpdate(this.DeviceType,this.SerialNumber, (int)icnt, coinName, dbl, Status.CASH);
-                        this._sdkcore.Log(LogLevel.Info, c.ac("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAFAAbwBsAGwAKABvAGsAKQAsAA==") + coinName);
+                        this.RaiseCoinOrNoteEvent(this.DeviceType,this.SerialNumber, (int)icnt, coinName, dbl, Status.SENT_TO_CACHE_BOX);
+                        this._sdkcore.Log(LogLevel.info, StringDecoder.Decode("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAFAAbwBsAGwAKABvAGsAKQAsAA==") + coinName);
                     }
                 }                    
 
             }
             catch (Exception ex)
             {
-                this._sdkcore.AddError(c.ac("") + ex.Message);
+                this._sdkcore.AddError(StringDecoder.Decode("") + ex.Message);
             }
 
             return;
@@ -399,96 +399,96 @@ namespace DORSAREN
         {
             get
             {               
-                string token = c.ac("TgBPACAARABFAFMAQwBSAEkAUABUAEkATwBOAA==");
+                string token = StringDecoder.Decode("TgBPACAARABFAFMAQwBSAEkAUABUAEkATwBOAA==");
 
                 if (ErrorCode >= 128 && ErrorCode <= 159)
-                    return c.ac("QwBPAEkATgAoAFMAKQAgAEkATgBIAEkAQgBJAFQARQBEAA==");
+                    return StringDecoder.Decode("QwBPAEkATgAoAFMAKQAgAEkATgBIAEkAQgBJAFQARQBEAA==");
                 else
                     switch ((int)ErrorCode)
                     {
                         case 0:
-                            token = c.ac("TgBVAEwATAAgAEUAVgBFAE4AVAA=");
+                            token = StringDecoder.Decode("TgBVAEwATAAgAEUAVgBFAE4AVAA=");
                             break;
                         case 1:
-                            token = c.ac("UgBFAEoARQBDAFQAIABDAE8ASQBOAA==");
+                            token = StringDecoder.Decode("UgBFAEoARQBDAFQAIABDAE8ASQBOAA==");
                             break;
                         case 2:
-                            token = c.ac("SQBOAEgASQBCAEkAVAAgAEMATwBJAE4A");
+                            token = StringDecoder.Decode("SQBOAEgASQBCAEkAVAAgAEMATwBJAE4A");
                             break;
                         case 3:
-                            token = c.ac("TQBVAEwAVABJAFAATABFACAAVwBJAE4ARABPAFcA");
+                            token = StringDecoder.Decode("TQBVAEwAVABJAFAATABFACAAVwBJAE4ARABPAFcA");
                             break;
                         case 4:
-                            token = c.ac("VwBBAEsARQAgAFQASQBNAEUATwBVAFQA");
+                            token = StringDecoder.Decode("VwBBAEsARQAgAFQASQBNAEUATwBVAFQA");
                             break;
                         case 5:
-                            token = c.ac("VgBBAEwASQBEAEEAVABPAFIAIABUAEkATQBFAE8AVQBUAA==");
+                            token = StringDecoder.Decode("VgBBAEwASQBEAEEAVABPAFIAIABUAEkATQBFAE8AVQBUAA==");
                             break;
                         case 6:
-                            token = c.ac("QwBSAEUAUwBJAFQAIABTAEUATgBTAE8AUgAgAFQASQBNAEUATwBVAFQA");
+                            token = StringDecoder.Decode("QwBSAEUAUwBJAFQAIABTAEUATgBTAE8AUgAgAFQASQBNAEUATwBVAFQA");
                             break;
                         case 7:
-                            token = c.ac("UwBPAFIAVABFAFIAIABPAFAAVABPACAAVABJAE0ARQBPAFUAVAA=");
+                            token = StringDecoder.Decode("UwBPAFIAVABFAFIAIABPAFAAVABPACAAVABJAE0ARQBPAFUAVAA=");
                             break;
                         case 8:
-                            token = c.ac("UwBFAEMATwBOAEQAIABDAEwATwBTAEUAIABDAE8ASQBOACAARQBSAFIATwBSAA==");
+                            token = StringDecoder.Decode("UwBFAEMATwBOAEQAIABDAEwATwBTAEUAIABDAE8ASQBOACAARQBSAFIATwBSAA==");
                             break;
                         case 9:
-                            token = c.ac("QQBDAEMARQBQAFQAIABHAEEAVABFACAATgBPAFQAIABSAEUAQQBEAFkA");
+                            token = StringDecoder.Decode("QQBDAEMARQBQAFQAIABHAEEAVABFACAATgBPAFQAIABSAEUAQQBEAFkA");
                             break;
                         case 10:
-                            token = c.ac("QwBSAEUARABJAFQAIABTAEUATgBTAE8AUgAgAE4ATwBUACAAUgBFAEEARABZAA==");
+                            token = StringDecoder.Decode("QwBSAEUARABJAFQAIABTAEUATgBTAE8AUgAgAE4ATwBUACAAUgBFAEEARABZAA==");
                             break;
                         case 11:
-                            token = c.ac("UwBPAFIAVABFAFIAIABOAE8AVAAgAFIARQBBAEQAWQA=");
+                            token = StringDecoder.Decode("UwBPAFIAVABFAFIAIABOAE8AVAAgAFIARQBBAEQAWQA=");
                             break;
                         case 12:
-                            token = c.ac("UgBFAEoARQBDAFQAIABDAE8ASQBOACAATgBPAFQAIABDAEwARQBBAFIARQBEAA==");
+                            token = StringDecoder.Decode("UgBFAEoARQBDAFQAIABDAE8ASQBOACAATgBPAFQAIABDAEwARQBBAFIARQBEAA==");
                             break;
                         case 13:
-                            token = c.ac("VgBBAEwASQBEAEEAVABJAE8ATgAgAFMARQBOAFMATwBSACAATgBPAFQAIABSAEUAQQBEAFkA");
+                            token = StringDecoder.Decode("VgBBAEwASQBEAEEAVABJAE8ATgAgAFMARQBOAFMATwBSACAATgBPAFQAIABSAEUAQQBEAFkA");
                             break;
                         case 14:
-                            token = c.ac("QwBSAEUARABJAFQAIABTAEUATgBTAE8AUgAgAEIATABPAEMASwBFAEQA");
+                            token = StringDecoder.Decode("QwBSAEUARABJAFQAIABTAEUATgBTAE8AUgAgAEIATABPAEMASwBFAEQA");
                             break;
                         case 15:
-                            token = c.ac("UwBPAFIAVABFAFIAIABPAFAAVABPACAAQgBMAE8AQwBLAEUARAA=");
+                            token = StringDecoder.Decode("UwBPAFIAVABFAFIAIABPAFAAVABPACAAQgBMAE8AQwBLAEUARAA=");
                             break;
                         case 16:
-                            token = c.ac("QwBSAEUARABJAFQAIABTAEUATgBTAE8AUgAgAEUAUgBSAE8AUgA=");
+                            token = StringDecoder.Decode("QwBSAEUARABJAFQAIABTAEUATgBTAE8AUgAgAEUAUgBSAE8AUgA=");
                             break;
                         case 17:
-                            token = c.ac("QwBPAEkATgAgAEcATwBJAE4ARwAgAEIAQQBDAEsAVwBBAFIARABTAA==");
+                            token = StringDecoder.Decode("QwBPAEkATgAgAEcATwBJAE4ARwAgAEIAQQBDAEsAVwBBAFIARABTAA==");
                             break;
                         case 18:
-                            token = c.ac("QwBPAEkATgAgAFQATwBPACAARgBBAFMAVAA=");
+                            token = StringDecoder.Decode("QwBPAEkATgAgAFQATwBPACAARgBBAFMAVAA=");
                             break;
                         case 19:
-                            token = c.ac("QwBPAEkATgBUACAAVABPAE8AIABTAEwATwBXAA==");
+                            token = StringDecoder.Decode("QwBPAEkATgBUACAAVABPAE8AIABTAEwATwBXAA==");
                             break;
                         case 20:
-                            token = c.ac("QwAuAE8ALgBTACAATQBFAEMASABOAEkAUwBNACAAQQBDAFQASQBWAEEAVABFAEQA");
+                            token = StringDecoder.Decode("QwAuAE8ALgBTACAATQBFAEMASABOAEkAUwBNACAAQQBDAFQASQBWAEEAVABFAEQA");
                             break;
                         case 21:
-                            token = c.ac("RABDAEUAIABPAFAAVABPACAAVABJAE0ARQBPAFUAVAA=");
+                            token = StringDecoder.Decode("RABDAEUAIABPAFAAVABPACAAVABJAE0ARQBPAFUAVAA=");
                             break;
                         case 22:
-                            token = c.ac("RABDAEUAIABPAFAAVABPACAATgBPAFQAIABTAEUARQBOAA==");
+                            token = StringDecoder.Decode("RABDAEUAIABPAFAAVABPACAATgBPAFQAIABTAEUARQBOAA==");
                             break;
                         case 23:
-                            token = c.ac("QwBSAEUAQQBEAEkAVAAgAFMARQBOAFMATwBSACAAUgBFAEEAQwBIAEUARAAgAFQATwBPACAARQBBAFIATABZAA==");
+                            token = StringDecoder.Decode("QwBSAEUAQQBEAEkAVAAgAFMARQBOAFMATwBSACAAUgBFAEEAQwBIAEUARAAgAFQATwBPACAARQBBAFIATABZAA==");
                             break;
                         case 24:
-                            token = c.ac("UgBFAEoARQBDAFQAIABDAE8ASQBOACgAUgBFAFAARQBBAFQARQBEACAAUwBFAFEAVQBFAE4AVABJAEEATAAgAFQAUgBJAFAAKQA=");
+                            token = StringDecoder.Decode("UgBFAEoARQBDAFQAIABDAE8ASQBOACgAUgBFAFAARQBBAFQARQBEACAAUwBFAFEAVQBFAE4AVABJAEEATAAgAFQAUgBJAFAAKQA=");
                             break;
                         case 25:
-                            token = c.ac("UgBFAEoARQBDAFQAIABTAEwAVQBHAA==");
+                            token = StringDecoder.Decode("UgBFAEoARQBDAFQAIABTAEwAVQBHAA==");
                             break;
                         case 26:
-                            token = c.ac("UgBFAEoARQBDAFQAIABTAEUATgBTAE8AUgAgAEIATABPAEMASwBFAEQA");
+                            token = StringDecoder.Decode("UgBFAEoARQBDAFQAIABTAEUATgBTAE8AUgAgAEIATABPAEMASwBFAEQA");
                             break;
                         case 27:
-                            token = c.ac("RwBBAE0ARQBTACAATwBWAEUAUgBMAE8AQQBEAA==");
+                            token = StringDecoder.Decode("RwBBAE0ARQBTACAATwBWAEUAUgBMAE8AQQBEAA==");
                             break;
                     }
 

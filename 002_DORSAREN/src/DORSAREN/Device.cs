@@ -42,7 +42,7 @@ namespace DORSAREN
                 byte[] payload = fourBytes;
                 int offset = 0;
                 int dispensed= BitConverter.ToInt32(payload, offset);
-                _sdkcore.Log(LogLevel.LL_FINE, c.ac("RwBlAG4AZQByAGkAYwBIAG8AcABwAGUAcgAuAEcAZQB0AFQAbwB0AGEAbABOAHUAbQBiAGUAcgBDAG8AaQBuAHMAUABhAGkAZAAoACkALAA=")+dispensed.ToString());
+                _sdkcore.Log(LogLevel.all, StringDecoder.Decode("RwBlAG4AZQByAGkAYwBIAG8AcABwAGUAcgAuAEcAZQB0AFQAbwB0AGEAbABOAHUAbQBiAGUAcgBDAG8AaQBuAHMAUABhAGkAZAAoACkALAA=")+dispensed.ToString());
                 return dispensed;
             }
             else
@@ -82,12 +82,12 @@ namespace DORSAREN
             {
                 if (data[3]==5)
                 {
-                    _ErrorDesc = c.ac("RwBlAG4AZQByAGkAYwBIAG8AcABwAGUAcgA6AEQAaQBzAHAAZQBuAHMAZQBDAG8AaQBuAHMAKAApACAAOgAgAGYAYQBpAGwAZQBkACAAdABvACAAZABpAHMAcABlAG4AcwBlACAAYwBvAGkAbgBzAA==");
+                    _ErrorDesc = StringDecoder.Decode("RwBlAG4AZQByAGkAYwBIAG8AcABwAGUAcgA6AEQAaQBzAHAAZQBuAHMAZQBDAG8AaQBuAHMAKAApACAAOgAgAGYAYQBpAGwAZQBkACAAdABvACAAZABpAHMAcABlAG4AcwBlACAAYwBvAGkAbgBzAA==");
                     return -1;
                 }
                 else
                 {
-                    _sdkcore.Log(LogLevel.LL_FINE, c.ac("RwBlAG4AZQByAGkAYwBIAG8AcABwAGUAcgAuAEQAaQBzAHAAZQBuAHMAZQBDAG8AaQBuAHMAKAApACwA")+nCoins);
+                    _sdkcore.Log(LogLevel.all, StringDecoder.Decode("RwBlAG4AZQByAGkAYwBIAG8AcABwAGUAcgAuAEQAaQBzAHAAZQBuAHMAZQBDAG8AaQBuAHMAKAApACwA")+nCoins);
                     return RequestHopperStatus();
                 }
 
@@ -119,7 +119,7 @@ namespace DORSAREN
                 if(SendCommand((byte)DeviceCommandTypes.GetManufactureID, ref data, false))
                 {
                     id = new System.Text.ASCIIEncoding().GetString(data, 4, data.Length-5);
-                    _sdkcore.Log(LogLevel.LL_FINE, c.ac("RwBlAG4AZQByAGkAYwBIAG8AcABwAGUAcgAuAE0AYQBuAHUAZgBhAGMAdAB1AHIAZQBJAEQAKAApACwA")+id);
+                    _sdkcore.Log(LogLevel.all, StringDecoder.Decode("RwBlAG4AZQByAGkAYwBIAG8AcABwAGUAcgAuAE0AYQBuAHUAZgBhAGMAdAB1AHIAZQBJAEQAKAApACwA")+id);
                     return id;
                 
                 }

@@ -96,7 +96,7 @@ namespace DORSAREN
                 while ((objReader.EndOfStream == false) & (Succeeded == true))
                 {
                     sLine = objReader.ReadLine();
-                    if ((sLine.Length >= 2) && (sLine.Substring(0, 2) == c.ac("UwAyAA==")))
+                    if ((sLine.Length >= 2) && (sLine.Substring(0, 2) == StringDecoder.Decode("UwAyAA==")))
                     {
                         Length = Convert_Two_Hex_Data_To_One_Hex_Data(ref sLine, ref bank, ref aDataMainNew_H83);
                         if (Length > 0)
@@ -206,7 +206,7 @@ namespace DORSAREN
                 return 0;
             }
 
-            if (strType == c.ac("UwAyAA=="))
+            if (strType == StringDecoder.Decode("UwAyAA=="))
             {
                 /* ｱﾄﾞﾚｽ･ﾃﾞｰﾀ･ﾃﾞｰﾀ･･･ のｱﾄﾞﾚｽを求める     */
                 strTmpData = Address_Data_Data_Check_Sum_Mem_Line.Substring(4, 2);
@@ -227,7 +227,7 @@ namespace DORSAREN
                 }
             }
 
-            if (strType == c.ac("UwAyAA=="))
+            if (strType == StringDecoder.Decode("UwAyAA=="))
             {
                 /* ﾚｺｰﾄﾞﾃﾞｰﾀをﾊﾞｲﾅﾘ形式に変換する     */
                 if (result && (sum_tmp == bank))

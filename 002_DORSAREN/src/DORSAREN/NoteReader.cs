@@ -3,7 +3,7 @@ using System.Collections;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
-using MSRemoteLib;
+using SolriNor;
 
 namespace DORSAREN
 {
@@ -14,6 +14,11 @@ namespace DORSAREN
 
         static NoteReader()
 		{
+        }
+
+        public NoteReader(ValraraSDK core) : base(core)
+        {
+            m_Name = new Hashtable();
         }
         #endregion
 
@@ -53,6 +58,10 @@ namespace DORSAREN
                 m_pd = (ProgressDel)Delegate.Remove(m_pd, value);
             }
         }
+        protected override CoinOrNoteEventDelegate DeviceEvent
+        {
+            get { return m_NoteFeedEvent; }
+        }
         //CurrencyCount is inherited from PollableDevice
         public override int CurrencyCount
         {
@@ -89,7 +98,7 @@ namespace DORSAREN
                 bool firstTime = false;
 
 				//get description of each, including Coupon (255)
-				for (int Cat = 0; Cat < NoteCount; Cat++)
+				for (int Cat = 1; Cat <= NoteCount; Cat++)
 				{
 					Data = new byte[1];
 					Data[0] = (byte)Cat;
@@ -98,7 +107,7 @@ namespace DORSAREN
 
 
 					string Name = Encoding.ASCII.GetString(Data, 4, 7);
-                    if (Name != Domino.Text.A("LgAuAC4ALgAuAC4ALgA="))
+                    if (Name != StringDecoder.Decode("LgAuAC4ALgAuAC4ALgA="))
                     {
 						m_Name[Cat - 1] = Name;
                         if (!firstTime)
@@ -117,7 +126,7 @@ namespace DORSAREN
 					return;
 
 				string CouponName = Encoding.ASCII.GetString(Data, 4, 7);
-                if (CouponName != Domino.Text.A("LgAuAC4ALgAuAC4ALgA="))
+                if (CouponName != StringDecoder.Decode("LgAuAC4ALgAuAC4ALgA="))
 				{
 					//its a coupon
 					m_Name[CouponIndex - 1] = CouponName;
@@ -173,7 +182,7 @@ namespace DORSAREN
 			}
 			catch (Exception e)
 			{
-				_sdkcore.AddError(Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAEkAbgBpAEQAZQB2AGkAYwBlACgAKQA6AA==") + e.Message);				
+				_sdkcore.AddError(StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAEkAbgBpAEQAZQB2AGkAYwBlACgAKQA6AA==") + e.Message);				
 			}
 		}
 
@@ -236,8 +245,8 @@ namespace DORSAREN
 			}
 
 			if (!Found)
-				throw new Exception(Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFMAZQB0AEMAdQByAHIAZQBuAGMAeQBFAG4AYQBiAGwAZQBkACgAKQAgAHQAaABlACAAYwB1AHIAcgBlAG4AYwB5ACAA") +
-								CurrencyPartialName + Domino.Text.A("IABuAG8AdAAgAGYAbwB1AG4AZAA="));
+				throw new Exception(StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFMAZQB0AEMAdQByAHIAZQBuAGMAeQBFAG4AYQBiAGwAZQBkACgAKQAgAHQAaABlACAAYwB1AHIAcgBlAG4AYwB5ACAA") +
+								CurrencyPartialName + StringDecoder.Decode("IABuAG8AdAAgAGYAbwB1AG4AZAA="));
             
             if (checkinfo)
             {
@@ -271,11 +280,11 @@ namespace DORSAREN
                 if (!SendCCTalkCommand(0x9a, ref Data))
 					return;
 
-                _sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFMAZQBuAGQAVABvAEMAYQBjAGgAZQBCAG8AeAAoACkA"));
+                _sdkcore.Log(LogLevel.all, StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFMAZQBuAGQAVABvAEMAYQBjAGgAZQBCAG8AeAAoACkA"));
 			}
 			catch (Exception e)
 			{
-				_sdkcore.AddError(Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFMAZQBuAGQAVABvAEMAYQBjAGgAZQBCAG8AeAAoACkAOgA=") + e.Message);				
+				_sdkcore.AddError(StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFMAZQBuAGQAVABvAEMAYQBjAGgAZQBCAG8AeAAoACkAOgA=") + e.Message);				
 			}
 		}
 		#endregion
@@ -307,7 +316,7 @@ namespace DORSAREN
                 {
                     string name = (string)m_Name[Cat - 1];
 
-                    Regex r = new Regex(Domino.Text.A("WwBeADAALQA5AF0A"));
+                    Regex r = new Regex(StringDecoder.Decode("WwBeADAALQA5AF0A"));
                     string[] s = r.Split(name);
                     string price = null;
                     foreach (string str in s)
@@ -330,9 +339,9 @@ namespace DORSAREN
             }
             catch (Exception ex)
 			{
-	            _sdkcore.AddError(Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAEcAZQB0AE4AbwB0AGUAVgBhAGwAdQBlACgAKQA6AA==") + ex.Message);				
+	            _sdkcore.AddError(StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAEcAZQB0AE4AbwB0AGUAVgBhAGwAdQBlACgAKQA6AA==") + ex.Message);				
 			}
-            _sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAEcAZQB0AE4AbwB0AGUAVgBhAGwAdQBlACgAKQA=") + id.ToString());
+            _sdkcore.Log(LogLevel.all, StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAEcAZQB0AE4AbwB0AGUAVgBhAGwAdQBlACgAKQA=") + id.ToString());
             return id;
         }
 
@@ -345,7 +354,7 @@ namespace DORSAREN
             if (!SendCCTalkCommand(0x9A, ref Data))
 				return;
 
-            _sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFIAZQB0AHUAcgBuAE4AbwB0AGUAKAApAA=="));
+            _sdkcore.Log(LogLevel.all, StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFIAZQB0AHUAcgBuAE4AbwB0AGUAKAApAA=="));
 		}
 
         //this sends a request to keep holding the note in escrow
@@ -357,7 +366,7 @@ namespace DORSAREN
             if (!SendCCTalkCommand(0x9A, ref Data))
                 return;
 
-            _sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAEsAZQBlAHAASABvAGwAZABpAG4AZwBOAG8AdABlACgAKQA="));
+            _sdkcore.Log(LogLevel.all, StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAEsAZQBlAHAASABvAGwAZABpAG4AZwBOAG8AdABlACgAKQA="));
         }
 
         //polls the device for status
@@ -367,14 +376,14 @@ namespace DORSAREN
                 return;
 
 			byte[] Response = null;
-			_sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKAApACAAcwB0AGEAcgB0AA=="));
+			_sdkcore.Log(LogLevel.all, StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKAApACAAcwB0AGEAcgB0AA=="));
 
 			try
 			{
-                if (!SendCCTalkData(0x9f, ref Response))
+                if (!SendCCTalkCommand(0x9f, ref Response))
                 {
                     ErrorCode = 1000;
-                    RaiseCoinOrNoteEvent(DeviceType, SerialNumber, 0, "", -1, Status.ERROR1);
+                    RaiseCoinOrNoteEvent(DeviceType, SerialNumber, 0, "", -1, Status.ERROR);
                     return;
                 }
 
@@ -390,7 +399,7 @@ namespace DORSAREN
 				{
 					m_LastCreditCatNo = Last;
 					ErrorCode = 1001;
-                    RaiseCoinOrNoteEvent(DeviceType, SerialNumber, 0, Domino.Text.A("TgBvAHQAZQByAGUAYQBkAGUAcgAgAFIAZQBzAGUAdAAoAHAAbwB3AGUAcgApAA=="), 0, Status.SENT_TO_CACHE_BOX);
+                    RaiseCoinOrNoteEvent(DeviceType, SerialNumber, 0, StringDecoder.Decode("TgBvAHQAZQByAGUAYQBkAGUAcgAgAFIAZQBzAGUAdAAoAHAAbwB3AGUAcgApAA=="), 0, Status.SENT_TO_CACHE_BOX);
 					return;
 				}
 
@@ -431,17 +440,17 @@ namespace DORSAREN
 							{
 								case 0x00: //credit
 								    if (cat == CouponIndex)
-                                        RaiseCoinOrNoteEvent(DeviceType, SerialNumber, ctgry, (string)m_Name[cat - 1], 0, Status.CREDIT);
+                                        RaiseCoinOrNoteEvent(DeviceType, SerialNumber, ctgry, (string)m_Name[cat - 1], 0, Status.SENT_TO_CACHE_BOX);
 								    else
-                                        RaiseCoinOrNoteEvent(DeviceType, SerialNumber, ctgry, (string)m_Name[cat - 1], v, Status.CREDIT);
-									_sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKAAxACkALAA=") + SerialNumber + Domino.Text.A("LAA=") + cat + Domino.Text.A("LAA=") + Status.SENT_TO_CACHE_BOX);
+                                        RaiseCoinOrNoteEvent(DeviceType, SerialNumber, ctgry, (string)m_Name[cat - 1], v, Status.SENT_TO_CACHE_BOX);
+									_sdkcore.Log(LogLevel.all, StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKAAxACkALAA=") + SerialNumber + StringDecoder.Decode("LAA=") + cat + StringDecoder.Decode("LAA=") + Status.SENT_TO_CACHE_BOX);
 								    break;
 								case 0x01:	//note is in escrow
 									if (cat == CouponIndex)
                                         RaiseCoinOrNoteEvent(DeviceType, SerialNumber, ctgry, (string)m_Name[cat - 1], 0, Status.BILL_HELD_IN_ESCROW);
 									else
                                         RaiseCoinOrNoteEvent(DeviceType, SerialNumber, ctgry, (string)m_Name[cat - 1], v, Status.BILL_HELD_IN_ESCROW);
-									_sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKAAyACkALAA=") + SerialNumber + Domino.Text.A("LAA=") + cat + Domino.Text.A("LAA=") + Status.BILL_HELD_IN_ESCROW);
+									_sdkcore.Log(LogLevel.all, StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKAAyACkALAA=") + SerialNumber + StringDecoder.Decode("LAA=") + cat + StringDecoder.Decode("LAA=") + Status.BILL_HELD_IN_ESCROW);
 									break;
 							}
 							Thread.Sleep(100);
@@ -455,19 +464,19 @@ namespace DORSAREN
 								case 20: //barcode ticket
 									string barcode = CheckifAccepted();
                                     RaiseCoinOrNoteEvent(DeviceType, SerialNumber, -1, barcode, -1, Status.BARCODE);
-									_sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKABpAG4AZgBvACkALAA=") + SerialNumber + Domino.Text.A("LAA=") + cat + Domino.Text.A("LAA=") + Status.BARCODE);
+									_sdkcore.Log(LogLevel.all, StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKABpAG4AZgBvACkALAA=") + SerialNumber + StringDecoder.Decode("LAA=") + cat + StringDecoder.Decode("LAA=") + Status.BARCODE);
 									break;
 								case 0x00:
                                     RaiseCoinOrNoteEvent(DeviceType, SerialNumber, cat, (string)m_Name[cat - 1], -1, Status.MASTER_INHIBIT);
-									_sdkcore.Log(LogLevel.LogDebug, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKABpAG4AZgBvACkALAA=") + SerialNumber + Domino.Text.A("LAA=") + cat + Domino.Text.A("LAA=") + Status.MASTER_INHIBIT);
+									_sdkcore.Log(LogLevel.all, StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKABpAG4AZgBvACkALAA=") + SerialNumber + StringDecoder.Decode("LAA=") + cat + StringDecoder.Decode("LAA=") + Status.MASTER_INHIBIT);
 									break;
 								case 0x01:
                                     RaiseCoinOrNoteEvent(DeviceType, SerialNumber, cat, (string)m_Name[cat - 1], -1, Status.BILL_RETURNED);
-									_sdkcore.Log(LogLevel.LogError, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKABlAHIAcgBvAHIAMQApACwA") + SerialNumber + Domino.Text.A("LAA=") + cat + Domino.Text.A("LAA=") + Status.BILL_RETURNED);
+									_sdkcore.Log(LogLevel.error, StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKABlAHIAcgBvAHIAMQApACwA") + SerialNumber + StringDecoder.Decode("LAA=") + cat + StringDecoder.Decode("LAA=") + Status.BILL_RETURNED);
 									break;
 								default:
-                                    RaiseCoinOrNoteEvent(DeviceType, SerialNumber, 0, "", -1, Status.ERROR1);
-									_sdkcore.Log(LogLevel.LogError, Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKABlAHIAcgBvAHIAMgApACwA") + SerialNumber + Domino.Text.A("LAA=") + cat + Domino.Text.A("LAA=") + Status.BILL_RETURNED);
+                                    RaiseCoinOrNoteEvent(DeviceType, SerialNumber, 0, "", -1, Status.ERROR);
+									_sdkcore.Log(LogLevel.error, StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKABlAHIAcgBvAHIAMgApACwA") + SerialNumber + StringDecoder.Decode("LAA=") + cat + StringDecoder.Decode("LAA=") + Status.BILL_RETURNED);
 									break;
 							}
 						}
@@ -476,7 +485,7 @@ namespace DORSAREN
 			}
 			catch (Exception ex)
 			{
-				_sdkcore.AddError(Domino.Text.A("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKAApADoA") + ex.Message);
+				_sdkcore.AddError(StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKAApADoA") + ex.Message);
 			}
 		}
 
@@ -484,32 +493,32 @@ namespace DORSAREN
 		{
 			get
 			{
-				string err = Domino.Text.A("TgBPACAARABFAFMAQwBSAEkAUABUAEkATwBOAA==");
+				string err = StringDecoder.Decode("TgBPACAARABFAFMAQwBSAEkAUABUAEkATwBOAA==");
 
                 switch (ErrorCode)
 				{
 					case 2:
-					case 3: err = Domino.Text.A("SQBOAFYAQQBMAEkARAAgAEIASQBMAEwA"); break;
+					case 3: err = StringDecoder.Decode("SQBOAFYAQQBMAEkARAAgAEIASQBMAEwA"); break;
 					case 4:
-					case 5: err = Domino.Text.A("SQBOAEgASQBCAEkAVABFAEQAIABCAEkATABMAA=="); break;
+					case 5: err = StringDecoder.Decode("SQBOAEgASQBCAEkAVABFAEQAIABCAEkATABMAA=="); break;
 					case 6:
-					case 7: err = Domino.Text.A("QgBJAEwATAAgAEoAQQBNAE0ARQBEACAASQBOACAAUwBUAEEAQwBLAEUAUgA="); break;
-					case 8: err = Domino.Text.A("QgBJAEwATAAgAFAAVQBMAEwARQBEACAAQgBBAEMASwBXAEEAUgBEAFMA"); break;
-					case 9: err = Domino.Text.A("QgBJAEwATAAgAFQAQQBNAFAARQBSAA=="); break;
-					case 10: err = Domino.Text.A("UwBUAEEAQwBLAEUAUgAgAE8ASwA="); break;
-					case 11: err = Domino.Text.A("UwBUAEEAQwBLAEUAUgAgAFIARQBNAE8AVgBFAEQA"); break;
-					case 12: err = Domino.Text.A("UwBUAEEAQwBLAEUAUgAgAEkATgBTAEUAUgBUAEUARAA="); break;
-					case 13: err = Domino.Text.A("UwBUAEEAQwBLAEUAUgAgAEYAQQBVAEwAVABZAA=="); break;
-					case 14: err = Domino.Text.A("UwBUAEEAQwBLAEUAUgAgAEYAVQBMAEwA"); break;
-					case 15: err = Domino.Text.A("UwBUAEEAQwBLAEUAUgAgAEoAQQBNAE0ARQBEAA=="); break;
-					case 16: err = Domino.Text.A("QgBJAEwATAAgAEoAQQBNAE0ARQBEACAASQBOACAAVABSAEEATgBTAFAATwBSAFQA"); break;
-					case 17: err = Domino.Text.A("TwBQAFQATwAgAEYAUgBBAFUARAAgAEQARQBUAEUAQwBUAEUARAA="); break;
-					case 18: err = Domino.Text.A("UwBUAFIASQBOAEcAIABGAFIAQQBVAEQAIABEAEUAVABFAEMAVABFAEQA"); break;
-                    case 20: err = Domino.Text.A("QgBBAFIAQwBPAEQARQAgAEQARQBUAEUAQwBUAEUARAA="); break;
-                    case 21: err = Domino.Text.A("VQBOAEsATgBPAFcATgAgAEIASQBMAEwAIABTAFQAQQBDAEsARQBEAA=="); break;
+					case 7: err = StringDecoder.Decode("QgBJAEwATAAgAEoAQQBNAE0ARQBEACAASQBOACAAUwBUAEEAQwBLAEUAUgA="); break;
+					case 8: err = StringDecoder.Decode("QgBJAEwATAAgAFAAVQBMAEwARQBEACAAQgBBAEMASwBXAEEAUgBEAFMA"); break;
+					case 9: err = StringDecoder.Decode("QgBJAEwATAAgAFQAQQBNAFAARQBSAA=="); break;
+					case 10: err = StringDecoder.Decode("UwBUAEEAQwBLAEUAUgAgAE8ASwA="); break;
+					case 11: err = StringDecoder.Decode("UwBUAEEAQwBLAEUAUgAgAFIARQBNAE8AVgBFAEQA"); break;
+					case 12: err = StringDecoder.Decode("UwBUAEEAQwBLAEUAUgAgAEkATgBTAEUAUgBUAEUARAA="); break;
+					case 13: err = StringDecoder.Decode("UwBUAEEAQwBLAEUAUgAgAEYAQQBVAEwAVABZAA=="); break;
+					case 14: err = StringDecoder.Decode("UwBUAEEAQwBLAEUAUgAgAEYAVQBMAEwA"); break;
+					case 15: err = StringDecoder.Decode("UwBUAEEAQwBLAEUAUgAgAEoAQQBNAE0ARQBEAA=="); break;
+					case 16: err = StringDecoder.Decode("QgBJAEwATAAgAEoAQQBNAE0ARQBEACAASQBOACAAVABSAEEATgBTAFAATwBSAFQA"); break;
+					case 17: err = StringDecoder.Decode("TwBQAFQATwAgAEYAUgBBAFUARAAgAEQARQBUAEUAQwBUAEUARAA="); break;
+					case 18: err = StringDecoder.Decode("UwBUAFIASQBOAEcAIABGAFIAQQBVAEQAIABEAEUAVABFAEMAVABFAEQA"); break;
+                    case 20: err = StringDecoder.Decode("QgBBAFIAQwBPAEQARQAgAEQARQBUAEUAQwBUAEUARAA="); break;
+                    case 21: err = StringDecoder.Decode("VQBOAEsATgBPAFcATgAgAEIASQBMAEwAIABTAFQAQQBDAEsARQBEAA=="); break;
 
-                    case 1000: err = Domino.Text.A("QwBPAE0ATQBTACAARQBSAFIATwBSACgAVABJAE0ARQBPAFUAVAApAA=="); break;	//our own timeout
-                    case 1001: err = Domino.Text.A("UgBFAFMARQBUAF8ATwBOAF8AUABPAFcARQBSAF8ATwBOACAAKAAgAEUAVgBFAE4AVAAgAEMATwBVAE4AVABFAFIAIAAwACAAKQA="); break;
+                    case 1000: err = StringDecoder.Decode("QwBPAE0ATQBTACAARQBSAFIATwBSACgAVABJAE0ARQBPAFUAVAApAA=="); break;	//our own timeout
+                    case 1001: err = StringDecoder.Decode("UgBFAFMARQBUAF8ATwBOAF8AUABPAFcARQBSAF8ATwBOACAAKAAgAEUAVgBFAE4AVAAgAEMATwBVAE4AVABFAFIAIAAwACAAKQA="); break;
 					default:
 						break;
 				}

@@ -18,5 +18,13 @@ namespace DORSAREN
 			pollStarted = false; 
 		}
 		public virtual void Poll() {}
+
+		// the device's own coin or note event, raised beside the SDK's CoinOrNoteEvent
+		protected virtual CoinOrNoteEventDelegate DeviceEvent { get { return null; } }
+
+		protected void RaiseCoinOrNoteEvent( string DeviceType, int SerNumber, int Category, string CCTalkName, double CurrencyValue, Status stat )
+		{
+			_sdkcore.RaiseCoinOrNoteEvent( DeviceEvent, DeviceType, SerNumber, Category, CCTalkName, CurrencyValue, stat );
+		}
 	}
 }

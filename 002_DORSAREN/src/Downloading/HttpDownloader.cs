@@ -105,7 +105,7 @@ namespace Downloading
                 HttpWebRequest httpWebRequest = this.request;
                 this.response = (HttpWebResponse)httpWebRequest.GetResponse();
                 if (this.UpdateStatusEvent != null)
-                    this.UpdateStatusEvent(StringDecoder.Decode("UgBlAHMAcABvAG4AcwBlACAAcgBlAGMAZQBpAHYAZQBkAA=="), DORSAREN.DStatus.requestreceived, -1L, -1L, TimeSpan.Zero, 0d);
+                    this.UpdateStatusEvent(StringDecoder.Decode("UgBlAHMAcABvAG4AcwBlACAAcgBlAGMAZQBpAHYAZQBkAA=="), DORSAREN.DStatus.connected, -1L, -1L, TimeSpan.Zero, 0d);
                 this.filestream = new FileStream(this.localFilePath, FileMode.OpenOrCreate, FileAccess.Write);
                 this.FileLength = this.response.ContentLength;
                 if (this.FileLength == -1L)
