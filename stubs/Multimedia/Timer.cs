@@ -1,7 +1,8 @@
 // Stand-in for the third-party Windows multimedia timer (Multimedia.Timer) that ValidatorProtocol
 // creates: no package serves it, so this one runs the same Tick/Period/Mode surface on a
-// System.Threading.Timer. Resolution is kept but has no effect here.
+// thread of its own, as the real one does. Resolution is kept but has no effect here.
 using System;
+using System.Threading;
 
 namespace Multimedia
 {
@@ -13,7 +14,8 @@ namespace Multimedia
 
     public class Timer : IDisposable
     {
-        private System.Threading.Timer _Timer;
+        private Thread _Thread;
+        private volatile bool _Disposed = false;
         private int _Period = 1;
         private int _Resolution = 1;
         private TimerMode _Mode = TimerMode.Periodic;
@@ -41,24 +43,30 @@ namespace Multimedia
 
         public void Start()
         {
-            int repeat = _Mode == TimerMode.Periodic ? _Period : System.Threading.Timeout.Infinite;
-            if (_Timer == null)
-                _Timer = new System.Threading.Timer(OnTimer, null, _Period, repeat);
-            else
-                _Timer.Change(_Period, repeat);
+            if (_Mode == TimerMode.Periodic && _Thread != null && _Thread.IsAlive)
+                return;
+            _Thread = new Thread(Run);
+            _Thread.IsBackground = true;
+            _Thread.Start();
         }
 
-        private void OnTimer(object state)
+        private void Run()
         {
-            EventHandler tick = Tick;
-            if (tick != null)
-                tick(this, EventArgs.Empty);
+            do
+            {
+                Thread.Sleep(_Period);
+                if (_Disposed)
+                    return;
+                EventHandler tick = Tick;
+                if (tick != null)
+                    tick(this, EventArgs.Empty);
+            }
+            while (_Mode == TimerMode.Periodic);
         }
 
         public void Dispose()
         {
-            if (_Timer != null)
-                _Timer.Dispose();
+            _Disposed = true;
             EventHandler disposed = Disposed;
             if (disposed != null)
                 disposed(this, EventArgs.Empty);
