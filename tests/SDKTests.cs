@@ -121,6 +121,7 @@ namespace Tests
                 _Chain.StartModule();
                 // the new module has scanned nothing yet: scan again for the fixture's SDK
                 _SDK.SDK.SDKStart();
+                _SDK.SDK.StartPollingAllDevices();
             }
         }
 
@@ -263,6 +264,8 @@ namespace Tests
             NoteReader nr = _SDK.Device<NoteReader>();
             List<SDKEvent> fed = new List<SDKEvent>();
             nr.NoteFeedEvent += (dt, sn, cat, name, val, stat) => _SDK.Add(fed, dt, sn, cat, name, val, stat);
+            // the first poll only records the event counter
+            Thread.Sleep(500);
 
             _Chain.StandIn("note 2");
             SDKEvent e = SDKFixture.WaitFor(fed, x => x.Stat == Status.BILL_HELD_IN_ESCROW);

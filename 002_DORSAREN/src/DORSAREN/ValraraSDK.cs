@@ -43,6 +43,7 @@ namespace DORSAREN
         /// </summary>
         public void SDKStart()
         {
+            _Devices.Clear();
             try
             {
                 SerialModuleLauncher.LaunchSerialModule();
