@@ -13,6 +13,16 @@ namespace DORSAREN
             this.m_Device = dev;
         }
 
+        // starts writing the S-record file to the device on a thread of its own
+        public void StartDownloading(string HexFileName)
+        {
+            m_sHex_File_Name = HexFileName;
+            m_busy = true;
+            m_downloadtask = new System.Threading.Thread(DownloadFirmware);
+            m_downloadtask.IsBackground = true;
+            m_downloadtask.Start();
+        }
+
         public void AbortDownloading()
         {
             m_downloadtask.Abort();
@@ -128,6 +138,8 @@ namespace DORSAREN
                         }
 
                         bResult_H83 = m_Device.__nd09e716034cbea2143641fa8(bDirectCode, bank_no, block, aDataMainNew2_H83);
+                        if (!bResult_H83)
+                            write_error = 1;
 
                         block++;
                     }
