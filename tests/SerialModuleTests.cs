@@ -18,7 +18,7 @@ namespace Tests
             _Chain = chain;
         }
 
-        private TcpPortInfo[] Ports(TcpCommands cmd)
+        internal TcpPortInfo[] Ports(TcpCommands cmd)
         {
             TCP_data_struct tcp_ds = new TCP_data_struct();
             tcp_ds._Command = cmd;
@@ -26,7 +26,7 @@ namespace Tests
             return tcp_ds.TcpPortInfo;
         }
 
-        private static int DeviceID(TcpPortInfo[] ports, string productCode)
+        internal static int DeviceID(TcpPortInfo[] ports, string productCode)
         {
             foreach (TcpPortInfo tpi in ports)
                 foreach (TcpValidInfo tvi in tpi._ValidInfoArr)

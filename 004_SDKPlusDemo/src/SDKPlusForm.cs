@@ -49,7 +49,7 @@ namespace SDKPlusDemo
 
         private void _SDKCore_CoinOrNoteEvent(string dt, int SerNumber, int Category, string CCTalkName, double GetCurrencyValue, Status stat)
         {
-            if (stat != Status.Error)
+            if (stat != Status.ERROR)
             {
                 // Non-error events are inserted at index 0, so the newest entry is always at the
                 // top.
@@ -57,7 +57,7 @@ namespace SDKPlusDemo
             }
             // Error events show the ErrorDescription of the device whose serial number came with
             // the event.
-            if (stat == Status.Error) listBox1.Items.Insert(0, _SDKCore.GetDeviceBySerialNumber(SerNumber).ErrorDescription);
+            if (stat == Status.ERROR) listBox1.Items.Insert(0, _SDKCore.GetDeviceBySerialNumber(SerNumber).ErrorDescription);
 
 
         }
@@ -95,9 +95,9 @@ namespace SDKPlusDemo
         {
             string LabelText;
             Label lb;
-            // Only Idle-status events are counted; for example, Category 3 increments
+            // Only SENT_TO_CACHE_BOX events (credited coins) are counted; for example, Category 3 increments
             // label_coins_rolled_2, and a category outside 1..16 finds no label.
-            if (stat == Status.Idle)
+            if (stat == Status.SENT_TO_CACHE_BOX)
             {
                 LabelText = _CoinValidator.Get_SP_CoinLabel(Category);
                 lb = (Label)FindControl(this.groupBox_coin_valid, "label_coins_rolled_", (int)(Category - 1));
