@@ -19,7 +19,6 @@ namespace DORSAREN
 
         private Form _Form;
         private SerialRemotingObject _Remote;
-        private PortInfo[] _Ports = new PortInfo[0];
         private ArrayList _Devices = ArrayList.Synchronized(new ArrayList());
         private SDKEventWriter _EventWriter = new SDKEventWriter(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SDKEvents.log"));
         private Thread _PollThread = null;
@@ -54,26 +53,19 @@ namespace DORSAREN
                 tcp_ds._Command = TcpCommands.SCAN_ALLPORTS;
                 _Remote.ExecuteCommand(ref tcp_ds);
 
-                _Ports = new PortInfo[tcp_ds._PortCount];
                 for (int i = 0; i < tcp_ds._PortCount; i++)
                 {
                     TcpPortInfo tpi = tcp_ds.TcpPortInfo[i];
-                    PortInfo pi = new PortInfo();
-                    pi.PortName = tpi.GetPortName();
-                    pi.PortNumber = tpi.GetPortNumber();
-                    pi.DevicesInfo = new DeviceInfo[tpi.ValCnt];
-                    for (int j = 0; j < tpi.ValCnt; j++)
+                    if (tpi.CCTalkSupported == 0)
+                        continue;
+                    foreach (TcpValidInfo tvi in tpi._ValidInfoArr)
                     {
-                        TcpValidInfo tvi = tpi._ValidInfoArr[j];
                         DeviceInfo di = new DeviceInfo();
                         di.ProductCode = TCP_data_struct.GetStringFromByteArray(tvi.ProdCode).Split(';')[0];
                         di.SerialNumber = int.Parse(TCP_data_struct.GetStringFromByteArray(tvi.SerialNum));
                         di.DeviceID = tvi.DeviceID;
-                        pi.DevicesInfo[j] = di;
-                        if (tpi.CCTalkSupported != 0)
-                            AddDevice(di);
+                        AddDevice(di);
                     }
-                    _Ports[i] = pi;
                 }
                 Log(LogLevel.info, "SDKStart: " + _Devices.Count + " devices");
             }
