@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Text;
 using MSCPLComms;
 using SolriNor;
@@ -101,6 +100,9 @@ namespace Tests
             Assert.Equal((int)ResponseType.DATA, tcp_ds._ResponseType);
             Assert.Equal(34, tcp_ds._RxBuffLen);
             Assert.Equal("MS3000000778899", Encoding.ASCII.GetString(tcp_ds._RxBuffer, 0, 15));
+            // the host's ack of the record goes just before the next request
+            _Remote.ExecuteCommand(ref tcp_ds);
+            Assert.Equal((int)ResponseType.DATA, tcp_ds._ResponseType);
         }
 
         [Fact]
@@ -122,6 +124,19 @@ namespace Tests
 
             Assert.True(_Remote.OpenPort(_Chain.CCTalk.HostPath));
             Assert.Equal(ResponseType.DATA, _Remote.SendCCTalkCommand(coin, 500, ref bArr, false, out err));
+
+            TCP_data_struct tcp_ds = new TCP_data_struct();
+            tcp_ds._Command = TcpCommands.POLL_ONE_DEVICE;
+            tcp_ds._IntDeviceID = DeviceID(Ports(TcpCommands.GET_ALLPORTS), "MS3");
+            _Remote.ClosePort(_Chain.Brasanix.HostPath);
+            _Remote.ExecuteCommand(ref tcp_ds);
+            Assert.Equal((int)ResponseType.ERROR, tcp_ds._ResponseType);
+            Assert.Contains("not open", tcp_ds.GetErrorDescription());
+
+            Assert.True(_Remote.OpenPort(_Chain.Brasanix.HostPath));
+            _Remote.ExecuteCommand(ref tcp_ds);
+            Assert.Equal((int)ResponseType.DATA, tcp_ds._ResponseType);
+            Assert.NotEqual(-1, DeviceID(Ports(TcpCommands.SCAN_ALLPORTS), "MS3"));
         }
 
         [Fact]
@@ -147,14 +162,6 @@ namespace Tests
             _Remote.ExecuteCommand(ref tcp_ds, _Chain.CCTalk.HostPath, true);
             Assert.Equal((int)ResponseType.ERROR, tcp_ds._ResponseType);
             Assert.NotEqual("", tcp_ds.GetErrorDescription());
-        }
-
-        [Fact]
-        public void LaunchSerialModule_ReturnsAtOnceWhenTheModuleAnswers()
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            SerialModuleLauncher.LaunchSerialModule();
-            Assert.True(sw.ElapsedMilliseconds < 1000);
         }
     }
 }

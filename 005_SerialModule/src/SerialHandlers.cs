@@ -154,6 +154,9 @@ namespace SerialModule
                 tcp_ds.WriteErrorDescription("Unknown device " + tcp_ds._IntDeviceID + " or port " + PortName);
                 return;
             }
+            // before the protocol marks itself busy: it would stay so
+            if (!opi.Port.IsOpen)
+                throw new InvalidOperationException(opi.Port.PortName + " is not open");
 
             byte[] data = new byte[tcp_ds._TxBuffLen];
             Array.Copy(tcp_ds._TxBuffer, data, data.Length);

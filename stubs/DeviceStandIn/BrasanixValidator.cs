@@ -32,21 +32,25 @@ namespace DeviceStandIn
             return rec;
         }
 
-        // a frame ends with a silence; a lone byte is the host's ack of a record
+        // a frame ends with a silence; the 0x00 first after a record is the host's ack of it
         public void Run()
         {
             List<byte> frame = new List<byte>();
+            bool recordSent = false;
             for (;;)
             {
                 int b = _Line.Next(frame.Count == 0 ? -1 : 30);
                 if (b != -1)
                 {
-                    frame.Add((byte)b);
+                    if (b != 0x00 || frame.Count > 0 || !recordSent)
+                        frame.Add((byte)b);
+                    recordSent = false;
                     continue;
                 }
                 if (frame.Count >= 2 && CheckSum(frame, frame.Count - 1) == frame[frame.Count - 1])
                 {
-                    if (frame.Count == 3 && frame[0] == 0x0F && frame[1] == 0x00)
+                    recordSent = frame.Count == 3 && frame[0] == 0x0F && frame[1] == 0x00;
+                    if (recordSent)
                         _Line.Write(SerialNumberRecord());
                     else
                         _Line.Write(new byte[] { 0x00 });
