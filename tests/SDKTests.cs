@@ -249,13 +249,36 @@ namespace Tests
             Assert.Equal(10, nr.GetNoteValue(2));
             Assert.Equal(5, nr.CurrencyCount);
 
-            byte[] data = new byte[] { 0xFF, 0xFF };
-            nr.SendCCTalkCommand(231, ref data);
+            // IniDevice enabled the notes of the first note's country
+            byte[] data = null;
+            nr.SendCCTalkCommand(230, ref data);
+            Assert.Equal(0x000F, BitConverter.ToUInt16(data, 4));
             nr.SetCurrencyEnabled("EU0010", false);
             data = null;
             nr.SendCCTalkCommand(230, ref data);
-            Assert.Equal(0xFFFD, BitConverter.ToUInt16(data, 4));
+            Assert.Equal(0x000D, BitConverter.ToUInt16(data, 4));
             Assert.Throws<Exception>(() => nr.SetCurrencyEnabled("XX", true));
+
+            List<SDKEvent> fed = new List<SDKEvent>();
+            nr.NoteFeedEvent += (dt, sn, cat, name, val, stat) => _SDK.Add(fed, dt, sn, cat, name, val, stat);
+            Thread.Sleep(500);
+            _Chain.StandIn("note 2");
+            SDKEvent e = SDKFixture.WaitFor(fed, x => x.Stat == Status.ERROR);
+            Assert.NotNull(e);
+            _Chain.StandIn("note 1");
+            Assert.NotNull(SDKFixture.WaitFor(fed, x => x.Stat == Status.BILL_HELD_IN_ESCROW && x.Category == 1));
+            Assert.Null(fed.Find(x => x.Category == 2));
+            nr.ErrorCode = 4;
+            Assert.Equal(nr.ErrorDescription, e.Description);
+            nr.ReturnNote();
+            nr.SetCurrencyEnabled("EU0010", true);
+
+            data = new byte[] { 0 };
+            nr.SendCCTalkCommand(228, ref data);
+            _Chain.StandIn("note 1");
+            Assert.NotNull(SDKFixture.WaitFor(fed, x => x.Stat == Status.MASTER_INHIBIT));
+            data = new byte[] { 1 };
+            nr.SendCCTalkCommand(228, ref data);
         }
 
         [Fact]

@@ -21,14 +21,34 @@ namespace DeviceStandIn
             get { return true; }
         }
 
-        // a bill of the given type goes into escrow
+        // a bill of the given type goes into escrow, unless it is inhibited (B = 4) or the master
+        // inhibit is on (B = 0)
         public void Note(int type)
         {
             lock (this)
             {
-                _Escrow = type;
-                AddEvent((byte)type, 1);
+                if (!_MasterEnabled)
+                    AddEvent(0, 0);
+                else if ((_Inhibits & (1 << (type - 1))) == 0)
+                    AddEvent(0, 4);
+                else
+                {
+                    _Escrow = type;
+                    AddEvent((byte)type, 1);
+                }
             }
+        }
+
+        // bill position: the mask of the bill types whose id starts with the two letters sent
+        private byte[] BillPosition(byte[] data)
+        {
+            ushort mask = 0;
+            for (int i = 0; i < _BillIds.Length; i++)
+            {
+                if (data.Length == 2 && _BillIds[i][0] == data[0] && _BillIds[i][1] == data[1])
+                    mask |= (ushort)(1 << i);
+            }
+            return BitConverter.GetBytes(mask);
         }
 
         public void Barcode(string text)
@@ -54,7 +74,7 @@ namespace DeviceStandIn
                     if (data[0] < 1 || data[0] > _BillIds.Length)
                         return null;
                     return Text(_BillIds[data[0] - 1]);
-                case 155: return new byte[] { 100, 0, 2 };
+                case 155: return BillPosition(data);
                 case 230: return BitConverter.GetBytes(_Inhibits);
                 case 231:
                     _Inhibits = BitConverter.ToUInt16(data, 0);
