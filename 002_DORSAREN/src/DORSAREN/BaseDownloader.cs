@@ -8,7 +8,8 @@ namespace DORSAREN
 
 	/// <summary>
 	/// Runs a download (Worker_Thread_01) on a thread. Stop ends it as aborted; the time-out
-	/// timer, started again at each block received, ends a stalled one as timeout.
+	/// timer, which the worker arms at each block received, ends one stalled between blocks as
+	/// timeout.
 	/// </summary>
 	public abstract class BaseDownloader
 	{
@@ -39,7 +40,6 @@ namespace DORSAREN
 			ThreadStop = false;
 			AbortFlag = false;
 			CurrStatus = DStatus.started;
-			_TimeoutTimer.Start();
 			_Worker = new Thread( new ThreadStart( Worker_Thread_01 ) );
 			_Worker.IsBackground = true;
 			_Worker.Start();
