@@ -239,6 +239,16 @@ namespace Tests
             Assert.Equal(4, rolled.Count);
         }
 
+        // the note reader's events from now on
+        private List<SDKEvent> NoteEvents(NoteReader nr)
+        {
+            List<SDKEvent> fed = new List<SDKEvent>();
+            nr.NoteFeedEvent += (dt, sn, cat, name, val, stat) => _SDK.Add(fed, dt, sn, cat, name, val, stat);
+            // the first poll only records the event counter
+            Thread.Sleep(500);
+            return fed;
+        }
+
         [Fact]
         public void NoteReader_ReadsItsNoteTableAndSetsInhibitsByName()
         {
@@ -259,9 +269,7 @@ namespace Tests
             Assert.Equal(0x000D, BitConverter.ToUInt16(data, 4));
             Assert.Throws<Exception>(() => nr.SetCurrencyEnabled("XX", true));
 
-            List<SDKEvent> fed = new List<SDKEvent>();
-            nr.NoteFeedEvent += (dt, sn, cat, name, val, stat) => _SDK.Add(fed, dt, sn, cat, name, val, stat);
-            Thread.Sleep(500);
+            List<SDKEvent> fed = NoteEvents(nr);
             _Chain.StandIn("note 2");
             SDKEvent e = SDKFixture.WaitFor(fed, x => x.Stat == Status.ERROR);
             Assert.NotNull(e);
@@ -285,10 +293,7 @@ namespace Tests
         public void NoteReader_EscrowsCreditsReturnsAndReadsBarcodes()
         {
             NoteReader nr = _SDK.Device<NoteReader>();
-            List<SDKEvent> fed = new List<SDKEvent>();
-            nr.NoteFeedEvent += (dt, sn, cat, name, val, stat) => _SDK.Add(fed, dt, sn, cat, name, val, stat);
-            // the first poll only records the event counter
-            Thread.Sleep(500);
+            List<SDKEvent> fed = NoteEvents(nr);
 
             _Chain.StandIn("note 2");
             SDKEvent e = SDKFixture.WaitFor(fed, x => x.Stat == Status.BILL_HELD_IN_ESCROW);
