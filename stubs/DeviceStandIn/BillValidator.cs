@@ -42,10 +42,12 @@ namespace DeviceStandIn
         // bill position: the mask of the bill types whose id starts with the two letters sent
         private byte[] BillPosition(byte[] data)
         {
+            if (data.Length < 2)
+                return null;
             ushort mask = 0;
             for (int i = 0; i < _BillIds.Length; i++)
             {
-                if (data.Length == 2 && _BillIds[i][0] == data[0] && _BillIds[i][1] == data[1])
+                if (_BillIds[i][0] == data[0] && _BillIds[i][1] == data[1])
                     mask |= (ushort)(1 << i);
             }
             return BitConverter.GetBytes(mask);
