@@ -154,9 +154,6 @@ namespace SerialModule
                 tcp_ds.WriteErrorDescription("Unknown device " + tcp_ds._IntDeviceID + " or port " + PortName);
                 return;
             }
-            // before the protocol marks itself busy: it would stay so
-            if (!opi.Port.IsOpen)
-                throw new InvalidOperationException(opi.Port.PortName + " is not open");
 
             byte[] data = new byte[tcp_ds._TxBuffLen];
             Array.Copy(tcp_ds._TxBuffer, data, data.Length);
@@ -164,6 +161,9 @@ namespace SerialModule
             ResponseType rt;
             lock (opi)
             {
+                // before the protocol marks itself busy: it would stay so
+                if (!opi.Port.IsOpen)
+                    throw new InvalidOperationException(opi.Port.PortName + " is not open");
                 if (vi != null && vi.ProtType == ProtocolType.CCTalk)
                 {
                     if (tcp_ds._Command == TcpCommands.POLL_ONE_DEVICE)
