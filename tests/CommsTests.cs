@@ -106,6 +106,21 @@ namespace Tests
             Assert.True(vp.Send(ref cmd));
             Assert.Equal(ResponseType.AK, vp._ParamContainer.ResponseType);
             Assert.True(device.Join(2000));
+
+            // a send on a closed port fails and leaves the protocol free for the next one
+            _Port.Close();
+            cmd = new byte[] { 0x05, 0x01 };
+            Assert.Throws<InvalidOperationException>(() => vp.Send(ref cmd));
+            _Port.Open();
+            device = Device(() =>
+            {
+                _Pty.Read(3);
+                _Pty.Write(0x00);
+            });
+            cmd = new byte[] { 0x05, 0x01 };
+            Assert.True(vp.Send(ref cmd));
+            Assert.Equal(ResponseType.AK, vp._ParamContainer.ResponseType);
+            Assert.True(device.Join(2000));
             vp.Dispose();
         }
 

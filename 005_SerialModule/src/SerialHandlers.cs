@@ -161,7 +161,7 @@ namespace SerialModule
             ResponseType rt;
             lock (opi)
             {
-                // before the protocol marks itself busy: it would stay so
+                // a closed port answers ERROR with its name
                 if (!opi.Port.IsOpen)
                     throw new InvalidOperationException(opi.Port.PortName + " is not open");
                 if (vi != null && vi.ProtType == ProtocolType.CCTalk)

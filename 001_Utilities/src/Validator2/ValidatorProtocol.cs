@@ -407,7 +407,15 @@ namespace Validator2
                 _ParamContainer.StatusContainer.stat = Status.ERROR;
 
                 _LastRxTick = -1;
-                SendFrame(TheBuffer);
+                try
+                {
+                    SendFrame(TheBuffer);
+                }
+                catch
+                {
+                    Busy = false;
+                    throw;
+                }
                 bool blen = _RxCompleteEvent.WaitOne(MainOperationTimeOut, false);
 
                 _LastRxTick = -1;
