@@ -174,6 +174,14 @@ namespace Tests
             Assert.Equal("5649426", TCP_data_struct.GetStringFromByteArray(tvi.SerialNum));
             Assert.Equal(ValType.SP2, tvi.ValidType);
             Assert.Equal(vi.DeviceID, tvi.DeviceID);
+
+            // as a packet: the magic number first, then the packet's length
+            byte[] packet = tcp_ds.ToArray();
+            TCP_data_struct back = new TCP_data_struct();
+            back.FromArray(packet);
+            Assert.Equal(new TCP_data_struct()._MagicNumber, back._MagicNumber);
+            Assert.Equal(packet.Length, back._Length);
+            Assert.Equal(_Pty.HostPath, back.TcpPortInfo[0].GetPortName());
         }
     }
 }

@@ -153,6 +153,12 @@ namespace Tests
             _Remote.ExecuteCommand(ref tcp_ds);
             Assert.Equal((int)ResponseType.ERROR, tcp_ds._ResponseType);
             Assert.Contains("12345", tcp_ds.GetErrorDescription());
+            // a description longer than its 100 bytes is cut there; a shorter one after it stands alone
+            string port = "/tmp/" + new string('x', 100);
+            _Remote.ExecuteCommand(ref tcp_ds, port, true);
+            Assert.Equal(("Unknown device 12345 or port " + port).Substring(0, 100), tcp_ds.GetErrorDescription());
+            _Remote.ExecuteCommand(ref tcp_ds);
+            Assert.Equal("Unknown device 12345 or port ", tcp_ds.GetErrorDescription());
 
             // no Brasanix device on the ccTalk bus: the frame sent on that port gets no answer
             tcp_ds = new TCP_data_struct();

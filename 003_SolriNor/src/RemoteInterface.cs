@@ -160,7 +160,7 @@ namespace SolriNor
 			// Choose a formatter 
 			BinaryClientFormatterSinkProvider clientProvider = new BinaryClientFormatterSinkProvider ();
 			BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider ();
-			serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
+			serverProvider.TypeFilterLevel = TypeFilterLevel.Low;
 			ch = new TcpChannel (props, clientProvider, serverProvider) ;
 			return ch ;
 		}

@@ -81,10 +81,12 @@ namespace SolriNor
         {
             try
             {
-                Process p = new Process ();
-                p.StartInfo.WorkingDirectory = Path.GetDirectoryName (FileName) ;
-                p.StartInfo.FileName = Path.GetFileName (FileName) ;
-                p.Start () ;
+                using (Process p = new Process ())
+                {
+                    p.StartInfo.WorkingDirectory = Path.GetDirectoryName (FileName) ;
+                    p.StartInfo.FileName = Path.GetFileName (FileName) ;
+                    p.Start () ;
+                }
             }
             catch (Exception ex)
             {

@@ -72,9 +72,9 @@ namespace SolriNor
 				TcpValidInfo tvi = new TcpValidInfo () ;
 				
 				byte [] bArr = Encoding.ASCII.GetBytes (vi.ProductCode + ";" + vi.SoftwareRevision) ;
-				Array.Copy (bArr, 0, tvi.ProdCode, 0, bArr.Length) ;
+				Array.Copy (bArr, 0, tvi.ProdCode, 0, Math.Min (bArr.Length, tvi.ProdCode.Length)) ;
 				bArr = Encoding.ASCII.GetBytes (vi.SerialNumber);
-				Array.Copy (bArr, 0, tvi.SerialNum, 0, bArr.Length) ;
+				Array.Copy (bArr, 0, tvi.SerialNum, 0, Math.Min (bArr.Length, tvi.SerialNum.Length)) ;
 				tvi.ValidType = TcpValidInfo.GetValType (vi.ProductCode) ;
 				tvi.DeviceID = vi.DeviceID ;
 
@@ -196,7 +196,7 @@ namespace SolriNor
 		public int						OnlyValraraDevice ;
 		public int						ReservedBufSize ;
 		public TcpPortInfo[]			TcpPortInfo;
-		public byte[]					ReservedBuffer;
+		public byte[]					ReservedBuffer		= new byte[0] ;
 		
 		public TCP_data_struct ()
 		{
@@ -215,7 +215,7 @@ namespace SolriNor
 			try
 			{
 				ret = Encoding.ASCII.GetString (barr) ;
-				int StrLen = 0 ;
+				int StrLen = ret.Length ;
 				for (int i=0; i < ret.Length ; i++)
 				{
 					if (ret[i] == 0)
@@ -248,7 +248,8 @@ namespace SolriNor
 		public void WriteErrorDescription (string descr)
 		{
 			byte[] descrBytes = Encoding.ASCII.GetBytes (descr) ;
-			Array.Copy (descrBytes, 0, this._ErrorDescription, 0, descrBytes.Length) ;
+			Array.Clear (this._ErrorDescription, 0, this._ErrorDescription.Length) ;
+			Array.Copy (descrBytes, 0, this._ErrorDescription, 0, Math.Min (descrBytes.Length, this._ErrorDescription.Length)) ;
 		}
 
 		public string GetConfigPath () 
@@ -326,8 +327,8 @@ namespace SolriNor
 			bw.Write (ReservedBuffer) ;
 
 			byte[] branr = ms.ToArray() ;
-			byte[]b2 = BitConverter.GetBytes (_Length) ;
-			Array.Copy (b2, branr, 4) ;
+			byte[]b2 = BitConverter.GetBytes (branr.Length) ;
+			Array.Copy (b2, 0, branr, 4, 4) ;
 			return branr ;
 		}
 
