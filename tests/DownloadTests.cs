@@ -171,6 +171,8 @@ namespace Tests
         [Fact]
         public void Start_DownloadsTheFileIntoTheLocalFolder()
         {
+            // a larger file of the same name is replaced
+            File.WriteAllBytes(Path.Combine(_Folder, "fw.bin"), new byte[30000]);
             Serve(20, 0);
             Downloader(Url("fw.bin")).Start();
 
@@ -178,6 +180,16 @@ namespace Tests
             Assert.Equal(new DStatus[] { DStatus.connecting, DStatus.connecting, DStatus.connected, DStatus.started }, _Statuses.GetRange(0, 4).ToArray());
             Assert.Equal(20000, _Bytes);
             Assert.Equal(20000, new FileInfo(Path.Combine(_Folder, "fw.bin")).Length);
+
+            // each download lets its connection go: more than the two that a host is allowed
+            for (int i = 0; i < 3; i++)
+            {
+                lock (_Statuses)
+                    _Statuses.Clear();
+                Serve(1, 0);
+                Downloader(Url("fw.bin")).Start();
+                Assert.Equal(DStatus.complete, WaitForEnd());
+            }
         }
 
         [Fact]

@@ -154,7 +154,8 @@ namespace Tests
             Assert.Equal(200, cv.GetCurrencyValue(6));
             Assert.Equal(0.5, cv.GetCurrencyValue(7));
             Assert.Equal(1000, cv.GetCurrencyValue(8));
-            Assert.Equal(0, cv.GetCurrencyValue(9));
+            // no name to read a value from
+            Assert.Equal(-1, cv.GetCurrencyValue(9));
         }
 
         [Fact]
@@ -166,7 +167,8 @@ namespace Tests
             Assert.True(cv.IsCurrencyEnabled(2));
             Assert.True(cv.IsCurrencyEnabled(4));
 
-            cv.SetCurrencyEnabled("EU020", true);
+            // by name on an object that has read no names yet
+            new CoinValidator(_SDK.SDK) { _DeviceID = cv._DeviceID }.SetCurrencyEnabled("EU020", true);
             Assert.True(cv.IsCurrencyEnabled(3));
 
             cv.MasterEnable = false;
@@ -257,6 +259,7 @@ namespace Tests
             Assert.Equal("EU0050A", nr.GetNoteName(4));
             Assert.Null(nr.GetNoteName(5));
             Assert.Equal(10, nr.GetNoteValue(2));
+            Assert.Equal(-1, nr.GetNoteValue(5));
             Assert.Equal(5, nr.CurrencyCount);
 
             // IniDevice enabled the notes of the first note's country

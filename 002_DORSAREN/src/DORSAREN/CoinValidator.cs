@@ -86,7 +86,7 @@ namespace DORSAREN
                     if (br == false)
                         return null;
 
-                    if (data == null || data.Length < 6)
+                    if (data == null || data.Length < 28)
                         return null;
 
                     cname = Encoding.ASCII.GetString(data, 16, 12);
@@ -162,7 +162,7 @@ namespace DORSAREN
 
                 return double.Parse(cname);
             }
-            catch {}
+            catch { res = -1; }
 
             return res;
         }
@@ -187,7 +187,7 @@ namespace DORSAREN
                     if (data == null)
                         return false;
 
-                    if (data.Length < 12)
+                    if (data.Length < 16)
                         return false;
 
                     Inserted = System.BitConverter.ToUInt16(data, 4); 
@@ -253,7 +253,7 @@ namespace DORSAREN
 
             for (int i = 0; i < this.coinNames.Count; i++)
             {
-                string n = (string)this.coinNames[i];
+                string n = this.GetCoinName(i + 1);
                 if (n != null && n.IndexOf(CurrencyPartialName) != -1)
                     this.SetCurrencyEnabled(i + 1, Val);
             }
@@ -291,7 +291,7 @@ namespace DORSAREN
                     if (data == null)
                         return null;
 
-                    if (data.Length < 6) return null;
+                    if (data.Length < 10) return null;
 
                     cname = Encoding.ASCII.GetString(data, 4, 6);
                     cname = cname.Trim();

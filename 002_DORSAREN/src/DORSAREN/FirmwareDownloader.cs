@@ -41,42 +41,53 @@ namespace DORSAREN
                 m_Device.__ne72bb64dafe37473b14633c7();
             }
 
-            StreamReader objReader = new StreamReader(m_sHex_File_Name);
-
-            m_ProgressEvent(0);
-
-            double dblProgress;
-            int inc_cnt = 0;
-            int cnt_tot = 16;
-            m_ProgressEvent(0);
-
-            byte bank = 0x30;
-
-            m_downloadsucceed = true;
-            objReader.BaseStream.Seek(0, SeekOrigin.Begin);
-            m_downloadsucceed = Write_Bank_Data(bMicrocontroller_DirectCode, 0, objReader);
-
-            while ((bank < 0x40) & (m_downloadsucceed == true))
+            StreamReader objReader = null;
+            try
             {
+                objReader = new StreamReader(m_sHex_File_Name);
+
+                m_ProgressEvent(0);
+
+                double dblProgress;
+                int inc_cnt = 0;
+                int cnt_tot = 16;
+                m_ProgressEvent(0);
+
+                byte bank = 0x30;
+
+                m_downloadsucceed = true;
                 objReader.BaseStream.Seek(0, SeekOrigin.Begin);
-                m_downloadsucceed = Write_Bank_Data(bMicrocontroller_DirectCode, bank, objReader);
-                bank++;
-                dblProgress = (double)inc_cnt++ / (double)cnt_tot * 100;
-                m_ProgressEvent((int)dblProgress);
+                m_downloadsucceed = Write_Bank_Data(bMicrocontroller_DirectCode, 0, objReader);
+
+                while ((bank < 0x40) & (m_downloadsucceed == true))
+                {
+                    objReader.BaseStream.Seek(0, SeekOrigin.Begin);
+                    m_downloadsucceed = Write_Bank_Data(bMicrocontroller_DirectCode, bank, objReader);
+                    bank++;
+                    dblProgress = (double)inc_cnt++ / (double)cnt_tot * 100;
+                    m_ProgressEvent((int)dblProgress);
+                }
             }
-
-            objReader.Close();
-
-            if (bMicrocontroller_DirectCode)
+            catch
             {
-                m_Device.__n9a542e029980b10212a16b72();
+                m_downloadsucceed = false;
             }
-            else
+            finally
             {
-                m_Device.__n68f6673923762bae7d828535();
-            }
+                if (objReader != null)
+                    objReader.Close();
 
-            m_busy = false;
+                if (bMicrocontroller_DirectCode)
+                {
+                    m_Device.__n9a542e029980b10212a16b72();
+                }
+                else
+                {
+                    m_Device.__n68f6673923762bae7d828535();
+                }
+
+                m_busy = false;
+            }
 
             m_ProgressEvent(100);
         }

@@ -340,6 +340,7 @@ namespace DORSAREN
             catch (Exception ex)
 			{
 	            _sdkcore.AddError(StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAEcAZQB0AE4AbwB0AGUAVgBhAGwAdQBlACgAKQA6AA==") + ex.Message);				
+	            id = -1;
 			}
             _sdkcore.Log(LogLevel.all, StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAEcAZQB0AE4AbwB0AGUAVgBhAGwAdQBlACgAKQA=") + id.ToString());
             return id;

@@ -106,7 +106,7 @@ namespace Downloading
                 this.response = (HttpWebResponse)httpWebRequest.GetResponse();
                 if (this.UpdateStatusEvent != null)
                     this.UpdateStatusEvent(StringDecoder.Decode("UgBlAHMAcABvAG4AcwBlACAAcgBlAGMAZQBpAHYAZQBkAA=="), DORSAREN.DStatus.connected, -1L, -1L, TimeSpan.Zero, 0d);
-                this.filestream = new FileStream(this.localFilePath, FileMode.OpenOrCreate, FileAccess.Write);
+                this.filestream = new FileStream(this.localFilePath, FileMode.Create, FileAccess.Write);
                 this.FileLength = this.response.ContentLength;
                 if (this.FileLength == -1L)
                     FileLength = 1L;
@@ -132,11 +132,14 @@ namespace Downloading
                 }
                 this.filestream.Flush();
                 this.filestream.Close();
+                this.response.Close();
             }
             catch (Exception ex)
             {
                 if (this.filestream != null)
                     this.filestream.Close();
+                if (this.response != null)
+                    this.response.Close();
                 this.CurrStatus = DORSAREN.DStatus.error;
                 if (this.UpdateStatusEvent != null)
                     this.UpdateStatusEvent(ex.Message, this.CurrStatus, this.FileLength, this.BytesCounter, TimeSpan.Zero, 0d);
