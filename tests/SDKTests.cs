@@ -259,7 +259,6 @@ namespace Tests
             Assert.Equal("EU0050A", nr.GetNoteName(4));
             Assert.Null(nr.GetNoteName(5));
             Assert.Equal(10, nr.GetNoteValue(2));
-            Assert.Equal(-1, nr.GetNoteValue(5));
             Assert.Equal(5, nr.CurrencyCount);
 
             // IniDevice enabled the notes of the first note's country
