@@ -107,34 +107,34 @@ namespace DORSAREN
                 info &= ~(1 << Bit);
         }
 
-        #region Firmware upgrade (ccTalk 139 begin, 140 upload, 138 finish), as FirmwareDownloader calls it
+        #region Firmware upgrade (ccTalk 139 begin, 140 upload, 138 finish)
 
         // begin the upgrade
-        public bool __ne72bb64dafe37473b14633c7()
+        public bool BeginFirmwareUpgrade()
         {
             return SendAcknowledged(139, null);
         }
 
         // begin the upgrade of a microcontroller that runs direct code
-        public bool __nb16a235bd7b41e930f67470a()
+        public bool BeginFirmwareUpgradeDirectCode()
         {
             return SendAcknowledged(139, new byte[] { 1 });
         }
 
         // finish the upgrade
-        public bool __n68f6673923762bae7d828535()
+        public bool FinishFirmwareUpgrade()
         {
             return SendAcknowledged(138, null);
         }
 
         // finish the upgrade of a microcontroller that runs direct code
-        public bool __n9a542e029980b10212a16b72()
+        public bool FinishFirmwareUpgradeDirectCode()
         {
             return SendAcknowledged(138, new byte[] { 1 });
         }
 
         // upload one block of 128 bytes of a bank
-        public bool __nd09e716034cbea2143641fa8(bool bDirectCode, byte Bank, byte Block, byte[] Data)
+        public bool UploadFirmwareBlock(bool bDirectCode, byte Bank, byte Block, byte[] Data)
         {
             byte[] d = new byte[Data.Length + 2];
             d[0] = Bank;

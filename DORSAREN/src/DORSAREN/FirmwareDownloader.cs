@@ -1,4 +1,3 @@
-using DORSAREN;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,7 +7,7 @@ namespace DORSAREN
 {
     public class FirmwareDownloader
     {
-        public FirmwareDownloader(DORSAREN.BaseDevice dev)
+        public FirmwareDownloader(BaseDevice dev)
         {
             this.m_Device = dev;
         }
@@ -34,11 +33,11 @@ namespace DORSAREN
         {
             if (bMicrocontroller_DirectCode)
             {
-                m_Device.__nb16a235bd7b41e930f67470a();
+                m_Device.BeginFirmwareUpgradeDirectCode();
             }
             else
             {
-                m_Device.__ne72bb64dafe37473b14633c7();
+                m_Device.BeginFirmwareUpgrade();
             }
 
             StreamReader objReader = null;
@@ -46,12 +45,12 @@ namespace DORSAREN
             {
                 objReader = new StreamReader(m_sHex_File_Name);
 
-                m_ProgressEvent(0);
+                RaiseProgressEvent(0);
 
                 double dblProgress;
                 int inc_cnt = 0;
                 int cnt_tot = 16;
-                m_ProgressEvent(0);
+                RaiseProgressEvent(0);
 
                 byte bank = 0x30;
 
@@ -64,8 +63,8 @@ namespace DORSAREN
                     objReader.BaseStream.Seek(0, SeekOrigin.Begin);
                     m_downloadsucceed = Write_Bank_Data(bMicrocontroller_DirectCode, bank, objReader);
                     bank++;
-                    dblProgress = (double)inc_cnt++ / (double)cnt_tot * 100;
-                    m_ProgressEvent((int)dblProgress);
+                    dblProgress = (double)inc_cnt++ / cnt_tot * 100;
+                    RaiseProgressEvent((int)dblProgress);
                 }
             }
             catch
@@ -79,17 +78,17 @@ namespace DORSAREN
 
                 if (bMicrocontroller_DirectCode)
                 {
-                    m_Device.__n9a542e029980b10212a16b72();
+                    m_Device.FinishFirmwareUpgradeDirectCode();
                 }
                 else
                 {
-                    m_Device.__n68f6673923762bae7d828535();
+                    m_Device.FinishFirmwareUpgrade();
                 }
 
                 m_busy = false;
             }
 
-            m_ProgressEvent(100);
+            RaiseProgressEvent(100);
         }
 
         private bool Write_Bank_Data(bool bDirectCode, byte bank, StreamReader objReader)
@@ -148,7 +147,7 @@ namespace DORSAREN
                             itemp++;
                         }
 
-                        bResult_H83 = m_Device.__nd09e716034cbea2143641fa8(bDirectCode, bank_no, block, aDataMainNew2_H83);
+                        bResult_H83 = m_Device.UploadFirmwareBlock(bDirectCode, bank_no, block, aDataMainNew2_H83);
                         if (!bResult_H83)
                             write_error = 1;
 
@@ -167,9 +166,7 @@ namespace DORSAREN
         {
             try
             {
-                string s = strData;
-                System.Globalization.NumberStyles FromBase = System.Globalization.NumberStyles.HexNumber;
-                Hex_Value = int.Parse(s, FromBase);
+                Hex_Value = int.Parse(strData, System.Globalization.NumberStyles.HexNumber);
             }
             catch
             {
@@ -277,31 +274,7 @@ namespace DORSAREN
             return Data_Length;
         }
 
-        public static event ProgressDel ProgressEvent
-        {
-            add
-            {
-                ProgressDel progressDel = sucProgressDel;
-                ProgressDel progressDel2;
-                do
-                {
-                    progressDel2 = progressDel;
-                    progressDel = global::System.Threading.Interlocked.CompareExchange<ProgressDel>(ref sucProgressDel, (ProgressDel)global::System.Delegate.Combine(progressDel2, value), progressDel);
-                }
-                while (progressDel != progressDel2);
-            }
-            remove
-            {
-                ProgressDel progressDel = sucProgressDel;
-                ProgressDel progressDel2;
-                do
-                {
-                    progressDel2 = progressDel;
-                    progressDel = global::System.Threading.Interlocked.CompareExchange<ProgressDel>(ref sucProgressDel, (ProgressDel)global::System.Delegate.Remove(progressDel2, value), progressDel);
-                }
-                while (progressDel != progressDel2);
-            }
-        }
+        public static event ProgressDel ProgressEvent;
 
         public bool DownloadResult
         {
@@ -327,24 +300,23 @@ namespace DORSAREN
             }
         }
 
-        private void m_ProgressEvent(int percent)
+        private void RaiseProgressEvent(int percent)
         {
 
-        if (FirmwareDownloader.sucProgressDel != null)
+        if (ProgressEvent != null)
             {
                 if (percent > 100) percent = 100;
-                FirmwareDownloader.sucProgressDel((int)percent);
+                ProgressEvent(percent);
 
             }
         }
 
-        private DORSAREN.BaseDevice m_Device;
+        private BaseDevice m_Device;
         private bool m_busy;
         private string m_sHex_File_Name;
         private System.Threading.Thread m_downloadtask;
         private bool bMicrocontroller_DirectCode = false; //Is microconstroller supports direct code.
         private bool m_downloadsucceed = false;
-        private static ProgressDel sucProgressDel;
 
     }
 }
