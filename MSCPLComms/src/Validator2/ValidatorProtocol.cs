@@ -41,15 +41,15 @@ namespace Validator2
             _WakeTimer.Resolution = 1;
             _WakeTimer.Period = 3;
             _WakeTimer.Mode = TimerMode.OneShot;
-            _WakeTimer.Disposed += new EventHandler(Timer_Disposed);
+            _WakeTimer.Disposed += new EventHandler(WakeTimer_Disposed);
 
             this._ParamContainer = new BrasanixParamContainer();
 
 
 
             _PollTimer = new Multimedia.Timer();
-            _PollTimer.Tick += new EventHandler(t_Tick);
-            _PollTimer.Disposed += new EventHandler(t_Disposed);
+            _PollTimer.Tick += new EventHandler(PollTimer_Tick);
+            _PollTimer.Disposed += new EventHandler(PollTimer_Disposed);
             _PollTimer.Mode = TimerMode.Periodic;
             _PollTimer.Period = 5;
             _PollTimer.Resolution = 1;
@@ -94,7 +94,7 @@ namespace Validator2
             }
         }
 
-        void Timer_Disposed(object sender, EventArgs e)
+        void WakeTimer_Disposed(object sender, EventArgs e)
         {
             _WakeTimer = null;
           
@@ -106,7 +106,7 @@ namespace Validator2
             _WakeEvent.Set();
 
         }
-        void t_Disposed(object sender, EventArgs e)
+        void PollTimer_Disposed(object sender, EventArgs e)
         {
             _PollTimer = null;
 
@@ -134,14 +134,14 @@ namespace Validator2
             }
         }
 
-        void t_Tick(object sender, EventArgs e)
+        void PollTimer_Tick(object sender, EventArgs e)
         {
 		
             if (_LastRxTick == -1) return;
             _TickCount++;
-            long lt = _TickCount - _LastRxTick;
+            long ticksSinceRx = _TickCount - _LastRxTick;
 		
-            if (lt > _RxGapTicks)
+            if (ticksSinceRx > _RxGapTicks)
             {
                 _RxCompleteEvent.Set();
                 
@@ -221,7 +221,7 @@ namespace Validator2
                     {
                         blrDate = int.Parse(ti.SoftwareRevision);
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
 
                         Logger.Log(ErrorLevel.INFO, Port.PortName + StringDecoder.Decode(""));
@@ -374,8 +374,7 @@ namespace Validator2
 
 
             _ParamContainer.TxData = (byte[])txbytes.Clone();
-            int level = 0;
-            Logger.Log((ErrorLevel)level, szPortName + StringDecoder.Decode("ACAALQAgAA==") + txbytes.Length.ToString() + StringDecoder.Decode("LAA=") + BaseProtocol.CodeToHex(txbytes));
+            Logger.Log(ErrorLevel.INFO, szPortName + StringDecoder.Decode("ACAALQAgAA==") + txbytes.Length.ToString() + StringDecoder.Decode("LAA=") + BaseProtocol.CodeToHex(txbytes));
             if (BaseProtocol.CompareArr(txbytes, new byte[] { 0x08 }))
             {
                 _PauseAfterAck = true;
@@ -416,7 +415,7 @@ namespace Validator2
                     Busy = false;
                     throw;
                 }
-                bool blen = _RxCompleteEvent.WaitOne(MainOperationTimeOut, false);
+                bool rxComplete = _RxCompleteEvent.WaitOne(MainOperationTimeOut, false);
 
                 _LastRxTick = -1;
 
@@ -430,11 +429,11 @@ namespace Validator2
                 }
 
 
-                if (blen == false)
+                if (rxComplete == false)
                 {
                     _ParamContainer.StatusContainer.stat = Status.TIMEOUT;
                     _ParamContainer.ResponseType = ResponseType.ERROR;
-                    LogStatus(BytesReceived.ToString() + StringDecoder.Decode("LAA=") + blen.ToString() + StringDecoder.Decode("LAA="));
+                    LogStatus(BytesReceived.ToString() + StringDecoder.Decode("LAA=") + rxComplete.ToString() + StringDecoder.Decode("LAA="));
                     if (BytesReceived > 0)
                     {
                         DataRecoverable();
