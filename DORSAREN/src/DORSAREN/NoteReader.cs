@@ -12,13 +12,9 @@ namespace DORSAREN
 	{
         #region Constructor, Destructor
 
-        static NoteReader()
-		{
-        }
-
         public NoteReader(ValraraSDK core) : base(core)
         {
-            m_Name = new Hashtable();
+            m_NoteNames = new Hashtable();
         }
         #endregion
 
@@ -27,12 +23,12 @@ namespace DORSAREN
 		#endregion
 
 		#region Fields
-		private int m_LastCreditCatNo;
-		private Hashtable m_Name;
+		private int m_LastEventCounter;
+		private Hashtable m_NoteNames;
         // Event trigger when the note is fed in the Note Reader
         private CoinOrNoteEventDelegate m_NoteFeedEvent;
-        private ProgressDel m_pd;
-        private bool CheckDevice = false;
+        private ProgressDel m_ProgressEvent;
+        private bool m_CouponSupported = false;
 		#endregion
 
 		#region Properties
@@ -51,11 +47,11 @@ namespace DORSAREN
         {
             add
             {
-                m_pd = (ProgressDel)Delegate.Combine(m_pd, value);
+                m_ProgressEvent = (ProgressDel)Delegate.Combine(m_ProgressEvent, value);
             }
             remove
             {
-                m_pd = (ProgressDel)Delegate.Remove(m_pd, value);
+                m_ProgressEvent = (ProgressDel)Delegate.Remove(m_ProgressEvent, value);
             }
         }
         protected override CoinOrNoteEventDelegate DeviceEvent
@@ -67,7 +63,7 @@ namespace DORSAREN
         {
             get
             {
-                return m_Name.Count;
+                return m_NoteNames.Count;
             }
         }
 		#endregion
@@ -84,7 +80,7 @@ namespace DORSAREN
 		{
 			try
 			{
-			    m_LastCreditCatNo = -1;
+			    m_LastEventCounter = -1;
 
 				//get credit definitions
 				byte[] Data = new byte[1];	//get info
@@ -93,9 +89,9 @@ namespace DORSAREN
 
 				int NoteCount = Data[4];
 
-                byte ByCategoryCheck = 0x00;
-                byte ByCategoryCheckSum = 0x00;
-                bool firstTime = false;
+                byte ByCountryCode1 = 0x00;
+                byte ByCountryCode2 = 0x00;
+                bool countryFound = false;
 
 				//get description of each, including Coupon (255)
 				for (int Cat = 1; Cat <= NoteCount; Cat++)
@@ -109,12 +105,12 @@ namespace DORSAREN
 					string Name = Encoding.ASCII.GetString(Data, 4, 7);
                     if (Name != StringDecoder.Decode("LgAuAC4ALgAuAC4ALgA="))
                     {
-						m_Name[Cat - 1] = Name;
-                        if (!firstTime)
+						m_NoteNames[Cat - 1] = Name;
+                        if (!countryFound)
                         {
-                            ByCategoryCheck = Data[4];
-                            ByCategoryCheckSum = Data[5];
-                            firstTime = true;
+                            ByCountryCode1 = Data[4];
+                            ByCountryCode2 = Data[5];
+                            countryFound = true;
                         }
                     }
 				}
@@ -129,24 +125,21 @@ namespace DORSAREN
                 if (CouponName != StringDecoder.Decode("LgAuAC4ALgAuAC4ALgA="))
 				{
 					//its a coupon
-					m_Name[CouponIndex - 1] = CouponName;
-					CheckDevice = true;
+					m_NoteNames[CouponIndex - 1] = CouponName;
+					m_CouponSupported = true;
 				}
                 
                 Data = new byte[2];
-                Data[0] = ByCategoryCheck;
-                Data[1] = ByCategoryCheckSum;
+                Data[0] = ByCountryCode1;
+                Data[1] = ByCountryCode2;
 
                 if (!SendCCTalkCommand(0x9b, ref Data))
                     return;
 
 
-                long info = 0;
                 if (Data.Length == 9)
                 {
                     //32-bit
-                    info = BitConverter.ToInt32(Data, 4);
-
                     byte[] note_info = new byte[4];
 
                     Array.Copy(Data, 4, note_info, 0, 4);
@@ -162,7 +155,6 @@ namespace DORSAREN
                 if (Data.Length == 7)
                 {
                     //16-bit
-                    short s = BitConverter.ToInt16(Data, 4);
                     byte[] note_shortInfo = new byte[2];
 
                     Array.Copy(Data, 4, note_shortInfo, 0, 2);
@@ -187,9 +179,9 @@ namespace DORSAREN
 		}
 
 		//reads the barcode text held by the note reader, if coupons are supported
-		private string CheckifAccepted()
+		private string ReadBarcode()
 		{
-			if (!CheckDevice)
+			if (!m_CouponSupported)
 				return null;
 
 			byte[] Data = null;
@@ -208,7 +200,7 @@ namespace DORSAREN
             if (!SendCCTalkCommand(0xe6, ref Data))
                 return;
 
-            bool checkinfo = (Data.Length == 9) ? true : false;
+            bool is32Bit = Data.Length == 9;
             ushort info = 0;
             int info32 = 0;
             byte[] b = new byte[2];
@@ -227,13 +219,13 @@ namespace DORSAREN
             }
             
 
-            foreach (int Cat in m_Name.Keys)
+            foreach (int Cat in m_NoteNames.Keys)
 			{
-				if (m_Name[Cat].ToString().IndexOf(CurrencyPartialName) != -1)
+				if (m_NoteNames[Cat].ToString().IndexOf(CurrencyPartialName) != -1)
 				{
 					Found = true;
 					
-                    if (checkinfo)
+                    if (is32Bit)
                     {
                         SetBit32(ref info32,Cat, Val);
                     }
@@ -248,7 +240,7 @@ namespace DORSAREN
 				throw new Exception(StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFMAZQB0AEMAdQByAHIAZQBuAGMAeQBFAG4AYQBiAGwAZQBkACgAKQAgAHQAaABlACAAYwB1AHIAcgBlAG4AYwB5ACAA") +
 								CurrencyPartialName + StringDecoder.Decode("IABuAG8AdAAgAGYAbwB1AG4AZAA="));
             
-            if (checkinfo)
+            if (is32Bit)
             {
                 byte[] bytes = BitConverter.GetBytes(info32);
                 b32[0] = bytes[0];
@@ -292,10 +284,10 @@ namespace DORSAREN
 		//return text description of note where cat is the index which is Note Catgeory-1
 		public string GetNoteName(int Cat)
 		{
-			if (!m_Name.ContainsKey(Cat - 1))
+			if (!m_NoteNames.ContainsKey(Cat - 1))
 				return null;
 
-			string name = (string)m_Name[Cat - 1];
+			string name = (string)m_NoteNames[Cat - 1];
 			if (name != null)
 			{
 				name = name.Trim();
@@ -314,7 +306,7 @@ namespace DORSAREN
             {
                 if (Cat > 0)
                 {
-                    string name = (string)m_Name[Cat - 1];
+                    string name = (string)m_NoteNames[Cat - 1];
 
                     Regex r = new Regex(StringDecoder.Decode("WwBeADAALQA5AF0A"));
                     string[] s = r.Split(name);
@@ -383,7 +375,7 @@ namespace DORSAREN
 			{
                 if (!SendCCTalkCommand(0x9f, ref Response))
                 {
-                    ErrorCode = 1000;
+                    ErrorCode = (int)InternalErrorCodes.COMMS_ERROR_TIMEOUT;
                     RaiseCoinOrNoteEvent(DeviceType, SerialNumber, 0, "", -1, Status.ERROR);
                     return;
                 }
@@ -398,26 +390,24 @@ namespace DORSAREN
 				int Last = Response[4];
 				if (Last == 0x00)
 				{
-					m_LastCreditCatNo = Last;
-					ErrorCode = 1001;
+					m_LastEventCounter = Last;
+					ErrorCode = (int)InternalErrorCodes.RESET_ON_POWER_ON;
                     RaiseCoinOrNoteEvent(DeviceType, SerialNumber, 0, StringDecoder.Decode("TgBvAHQAZQByAGUAYQBkAGUAcgAgAFIAZQBzAGUAdAAoAHAAbwB3AGUAcgApAA=="), 0, Status.SENT_TO_CACHE_BOX);
 					return;
 				}
 
 				//the first poll only records the event counter
-				if (m_LastCreditCatNo == -1)
+				if (m_LastEventCounter == -1)
                 {
-                    m_LastCreditCatNo = Last;
+                    m_LastEventCounter = Last;
 					return;
 				}
 
-				int New = Last;
-
-				int Delta = New - m_LastCreditCatNo;
+				int Delta = Last - m_LastEventCounter;
 				if (Delta < 0)
 					Delta = 0x100 + Delta - 1;
 
-				m_LastCreditCatNo = Last;
+				m_LastEventCounter = Last;
 
 				if (Delta > 5)
 					Delta = 5;
@@ -434,23 +424,22 @@ namespace DORSAREN
 						if (cat > 0)
 						{
 							//cat=n+1 where n is position because catagory starts at 1
-							int ctgry = cat;
 
-							double v = GetNoteValue(ctgry);
+							double v = GetNoteValue(cat);
 							switch (evt)
 							{
 								case 0x00: //credit
 								    if (cat == CouponIndex)
-                                        RaiseCoinOrNoteEvent(DeviceType, SerialNumber, ctgry, (string)m_Name[cat - 1], 0, Status.SENT_TO_CACHE_BOX);
+                                        RaiseCoinOrNoteEvent(DeviceType, SerialNumber, cat, (string)m_NoteNames[cat - 1], 0, Status.SENT_TO_CACHE_BOX);
 								    else
-                                        RaiseCoinOrNoteEvent(DeviceType, SerialNumber, ctgry, (string)m_Name[cat - 1], v, Status.SENT_TO_CACHE_BOX);
+                                        RaiseCoinOrNoteEvent(DeviceType, SerialNumber, cat, (string)m_NoteNames[cat - 1], v, Status.SENT_TO_CACHE_BOX);
 									_sdkcore.Log(LogLevel.all, StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKAAxACkALAA=") + SerialNumber + StringDecoder.Decode("LAA=") + cat + StringDecoder.Decode("LAA=") + Status.SENT_TO_CACHE_BOX);
 								    break;
 								case 0x01:	//note is in escrow
 									if (cat == CouponIndex)
-                                        RaiseCoinOrNoteEvent(DeviceType, SerialNumber, ctgry, (string)m_Name[cat - 1], 0, Status.BILL_HELD_IN_ESCROW);
+                                        RaiseCoinOrNoteEvent(DeviceType, SerialNumber, cat, (string)m_NoteNames[cat - 1], 0, Status.BILL_HELD_IN_ESCROW);
 									else
-                                        RaiseCoinOrNoteEvent(DeviceType, SerialNumber, ctgry, (string)m_Name[cat - 1], v, Status.BILL_HELD_IN_ESCROW);
+                                        RaiseCoinOrNoteEvent(DeviceType, SerialNumber, cat, (string)m_NoteNames[cat - 1], v, Status.BILL_HELD_IN_ESCROW);
 									_sdkcore.Log(LogLevel.all, StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKAAyACkALAA=") + SerialNumber + StringDecoder.Decode("LAA=") + cat + StringDecoder.Decode("LAA=") + Status.BILL_HELD_IN_ESCROW);
 									break;
 							}
@@ -463,16 +452,16 @@ namespace DORSAREN
 							switch (evt)
 							{
 								case 20: //barcode ticket
-									string barcode = CheckifAccepted();
+									string barcode = ReadBarcode();
                                     RaiseCoinOrNoteEvent(DeviceType, SerialNumber, -1, barcode, -1, Status.BARCODE);
 									_sdkcore.Log(LogLevel.all, StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKABpAG4AZgBvACkALAA=") + SerialNumber + StringDecoder.Decode("LAA=") + cat + StringDecoder.Decode("LAA=") + Status.BARCODE);
 									break;
 								case 0x00:
-                                    RaiseCoinOrNoteEvent(DeviceType, SerialNumber, cat, (string)m_Name[cat - 1], -1, Status.MASTER_INHIBIT);
+                                    RaiseCoinOrNoteEvent(DeviceType, SerialNumber, cat, (string)m_NoteNames[cat - 1], -1, Status.MASTER_INHIBIT);
 									_sdkcore.Log(LogLevel.all, StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKABpAG4AZgBvACkALAA=") + SerialNumber + StringDecoder.Decode("LAA=") + cat + StringDecoder.Decode("LAA=") + Status.MASTER_INHIBIT);
 									break;
 								case 0x01:
-                                    RaiseCoinOrNoteEvent(DeviceType, SerialNumber, cat, (string)m_Name[cat - 1], -1, Status.BILL_RETURNED);
+                                    RaiseCoinOrNoteEvent(DeviceType, SerialNumber, cat, (string)m_NoteNames[cat - 1], -1, Status.BILL_RETURNED);
 									_sdkcore.Log(LogLevel.error, StringDecoder.Decode("TgBvAHQAZQBSAGUAYQBkAGUAcgAuAFAAbwBsAGwAKABlAHIAcgBvAHIAMQApACwA") + SerialNumber + StringDecoder.Decode("LAA=") + cat + StringDecoder.Decode("LAA=") + Status.BILL_RETURNED);
 									break;
 								default:
@@ -518,8 +507,8 @@ namespace DORSAREN
                     case 20: err = StringDecoder.Decode("QgBBAFIAQwBPAEQARQAgAEQARQBUAEUAQwBUAEUARAA="); break;
                     case 21: err = StringDecoder.Decode("VQBOAEsATgBPAFcATgAgAEIASQBMAEwAIABTAFQAQQBDAEsARQBEAA=="); break;
 
-                    case 1000: err = StringDecoder.Decode("QwBPAE0ATQBTACAARQBSAFIATwBSACgAVABJAE0ARQBPAFUAVAApAA=="); break;	//our own timeout
-                    case 1001: err = StringDecoder.Decode("UgBFAFMARQBUAF8ATwBOAF8AUABPAFcARQBSAF8ATwBOACAAKAAgAEUAVgBFAE4AVAAgAEMATwBVAE4AVABFAFIAIAAwACAAKQA="); break;
+                    case (int)InternalErrorCodes.COMMS_ERROR_TIMEOUT: err = StringDecoder.Decode("QwBPAE0ATQBTACAARQBSAFIATwBSACgAVABJAE0ARQBPAFUAVAApAA=="); break;	//our own timeout
+                    case (int)InternalErrorCodes.RESET_ON_POWER_ON: err = StringDecoder.Decode("UgBFAFMARQBUAF8ATwBOAF8AUABPAFcARQBSAF8ATwBOACAAKAAgAEUAVgBFAE4AVAAgAEMATwBVAE4AVABFAFIAIAAwACAAKQA="); break;
 					default:
 						break;
 				}
