@@ -41,7 +41,7 @@ namespace DORSAREN
 
         protected override CoinOrNoteEventDelegate DeviceEvent
         {
-            get { return coinRolledHandlers; }
+            get { return CoinRolledEvent; }
         }
     }
 }

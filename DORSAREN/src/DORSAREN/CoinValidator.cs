@@ -6,25 +6,12 @@ namespace DORSAREN
 {
     public partial class CoinValidator : PollableDevice
     {
-        private CoinOrNoteEventDelegate coinRolledHandlers;
         private int lastEventCounter = 0;
         private int eventCounter;
         private System.Collections.ArrayList coinNames;
         private bool stopPolling = false;
         private System.Collections.Generic.List<string> coinLabels;
-        public event CoinOrNoteEventDelegate CoinRolledEvent
-        {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            add
-            {
-                this.coinRolledHandlers = ((CoinOrNoteEventDelegate)System.Delegate.Combine(this.coinRolledHandlers, value));
-            }
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            remove
-            {
-                this.coinRolledHandlers = ((CoinOrNoteEventDelegate)System.Delegate.Remove(this.coinRolledHandlers, value));
-            }
-        }
+        public event CoinOrNoteEventDelegate CoinRolledEvent;
 
         public CoinValidator(ValraraSDK core)
             : base(core)
@@ -341,14 +328,14 @@ namespace DORSAREN
                     reset = true;
                 }
 
-                int iover = (this.eventCounter - this.lastEventCounter);
-                if (iover < 0) iover = 256 + iover-1;
+                int newEvents = (this.eventCounter - this.lastEventCounter);
+                if (newEvents < 0) newEvents = 256 + newEvents-1;
                 this.lastEventCounter = this.eventCounter;
 
-                if (iover > 5)
+                if (newEvents > 5)
                 {
                     this._sdkcore.AddError(StringDecoder.Decode("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAFAAbwBsAGwAKAApADoAIABmAGEAaQBsAGUAZAAsACAAdABvAG8AIABtAGEAbgB5ACAAZQB2AGUAbgB0AHMA"));
-                    iover = 5;
+                    newEvents = 5;
                 }
 
 
@@ -359,13 +346,13 @@ namespace DORSAREN
                 }
 
                 ErrorCode = 0;
-                for (int iind = 5; iind < iover * 2 + 5; iind += 2)
+                for (int index = 5; index < newEvents * 2 + 5; index += 2)
                 {
-                    byte icnt = data[iind];
-                    if ((int)icnt == 0)
+                    byte cat = data[index];
+                    if (cat == 0)
                     {
-                        byte stts = data[iind + 1];
-                        ErrorCode = stts;
+                        byte status = data[index + 1];
+                        ErrorCode = status;
                         //Alarms
                         if (ErrorCode != 0)
                         {
@@ -376,12 +363,12 @@ namespace DORSAREN
                     else
                     {
                         //there was something in !! :)
-                        if (this.coinNames[icnt - 1] == null)
-                            this.coinNames[icnt - 1] = this.GetCoinName(icnt);
-                        string coinName = (string)this.coinNames[icnt - 1];
-                        double dbl = this.GetCurrencyValue(icnt);
+                        if (this.coinNames[cat - 1] == null)
+                            this.coinNames[cat - 1] = this.GetCoinName(cat);
+                        string coinName = (string)this.coinNames[cat - 1];
+                        double value = this.GetCurrencyValue(cat);
 
-                        this.RaiseCoinOrNoteEvent(this.DeviceType,this.SerialNumber, (int)icnt, coinName, dbl, Status.SENT_TO_CACHE_BOX);
+                        this.RaiseCoinOrNoteEvent(this.DeviceType,this.SerialNumber, cat, coinName, value, Status.SENT_TO_CACHE_BOX);
                         this._sdkcore.Log(LogLevel.info, StringDecoder.Decode("QwBvAGkAbgBWAGEAbABpAGQAYQB0AG8AcgAuAFAAbwBsAGwAKABvAGsAKQAsAA==") + coinName);
                     }
                 }                    
@@ -404,7 +391,7 @@ namespace DORSAREN
                 if (ErrorCode >= 128 && ErrorCode <= 159)
                     return StringDecoder.Decode("QwBPAEkATgAoAFMAKQAgAEkATgBIAEkAQgBJAFQARQBEAA==");
                 else
-                    switch ((int)ErrorCode)
+                    switch (ErrorCode)
                     {
                         case 0:
                             token = StringDecoder.Decode("TgBVAEwATAAgAEUAVgBFAE4AVAA=");
