@@ -18,9 +18,7 @@ namespace DORSAREN
                 byte we= hopperStatus[4];
                 byte opto_states= hopperStatus[5];
 
-                byte[] payload = hopperStatus;
-                int offset = 6;
-                ushort errors= BitConverter.ToUInt16(payload, offset);
+                ushort errors= BitConverter.ToUInt16(hopperStatus, 6);
 
                 return opto_states;
             }
@@ -39,9 +37,7 @@ namespace DORSAREN
                 fourBytes[0]=data[4];
                 fourBytes[1]=data[5];
                 fourBytes[2]=data[6];
-                byte[] payload = fourBytes;
-                int offset = 0;
-                int dispensed= BitConverter.ToInt32(payload, offset);
+                int dispensed= BitConverter.ToInt32(fourBytes, 0);
                 _sdkcore.Log(LogLevel.all, StringDecoder.Decode("RwBlAG4AZQByAGkAYwBIAG8AcABwAGUAcgAuAEcAZQB0AFQAbwB0AGEAbABOAHUAbQBiAGUAcgBDAG8AaQBuAHMAUABhAGkAZAAoACkALAA=")+dispensed.ToString());
                 return dispensed;
             }
