@@ -7,7 +7,7 @@ namespace DORSAREN
 	public delegate void UpdateStatusDel( string Message, DStatus Status, long FileLength, long BytesCounter, TimeSpan TimeLeft, double Speed );
 
 	/// <summary>
-	/// Runs a download (Worker_Thread_01) on a thread. Stop ends it as aborted; the time-out
+	/// Runs a download (Worker_Thread) on a thread. Stop ends it as aborted; the time-out
 	/// timer, which the worker arms at each block received, ends one stalled between blocks as
 	/// timeout.
 	/// </summary>
@@ -31,7 +31,7 @@ namespace DORSAREN
 			_TimeoutTimer.Elapsed += new System.Timers.ElapsedEventHandler( TimeoutTimer_Elapsed );
 		}
 
-		protected abstract void Worker_Thread_01();
+		protected abstract void Worker_Thread();
 
 		protected abstract void StopProc();
 
@@ -40,7 +40,7 @@ namespace DORSAREN
 			ThreadStop = false;
 			AbortFlag = false;
 			CurrStatus = DStatus.started;
-			_Worker = new Thread( new ThreadStart( Worker_Thread_01 ) );
+			_Worker = new Thread( new ThreadStart( Worker_Thread ) );
 			_Worker.IsBackground = true;
 			_Worker.Start();
 		}

@@ -66,7 +66,7 @@ namespace Downloading
             }
         }
 
-        protected override void Worker_Thread_01()
+        protected override void Worker_Thread()
         {
             this.Download(this.url);
         }
@@ -102,8 +102,7 @@ namespace Downloading
                 this.request.Proxy = webProxy;
                 if (this.UpdateStatusEvent != null)
                     this.UpdateStatusEvent(StringDecoder.Decode("dAByAHkAaQBuAGcAIAB0AG8AIABHAGUAdABSAGUAcwBwAG8AbgBzAGUAKAApAA=="), DORSAREN.DStatus.connecting, -1L, -1L, TimeSpan.Zero, 0d);
-                HttpWebRequest httpWebRequest = this.request;
-                this.response = (HttpWebResponse)httpWebRequest.GetResponse();
+                this.response = (HttpWebResponse)this.request.GetResponse();
                 if (this.UpdateStatusEvent != null)
                     this.UpdateStatusEvent(StringDecoder.Decode("UgBlAHMAcABvAG4AcwBlACAAcgBlAGMAZQBpAHYAZQBkAA=="), DORSAREN.DStatus.connected, -1L, -1L, TimeSpan.Zero, 0d);
                 this.filestream = new FileStream(this.localFilePath, FileMode.Create, FileAccess.Write);
@@ -114,20 +113,20 @@ namespace Downloading
                     this.UpdateStatusEvent(StringDecoder.Decode("RABvAHcAbgBsAG8AYQBkACAAcwB0AGEAcgB0AGUAZAA="), DORSAREN.DStatus.started, this.FileLength, 0L, TimeSpan.Zero, 0d);
                 Stream stream = this.response.GetResponseStream();
                 this.TimeStart = DateTime.Now;
-                int num = 10000;
-                byte[] numArray = new byte[num];
+                int bufferSize = 10000;
+                byte[] buffer = new byte[bufferSize];
                 while (!this.ThreadStop)
                 {
-                    int count = stream.Read(numArray, 0, num);
+                    int count = stream.Read(buffer, 0, bufferSize);
                     if (count == -1 || count == 0)
                         break;
-                    this.filestream.Write(numArray, 0, count);
+                    this.filestream.Write(buffer, 0, count);
                     double sp = DORSAREN.BaseDownloader.CalcSpeed(this.TimeStart, this.BytesCounter);
                     if (this.UpdateStatusEvent != null)
                         this.UpdateStatusEvent(StringDecoder.Decode("RABvAHcAbgBsAG8AYQBkAGkAbgBnACAATwBLACAA"), this.CurrStatus, this.FileLength, this.BytesCounter, DORSAREN.BaseDownloader.CalcTimeLeft(this.TimeStart, this.FileLength, this.BytesCounter), sp);
                     this._TimeoutTimer.Stop();
                     this._TimeoutTimer.Start();
-                    this.BytesCounter = this.BytesCounter + (long)count;
+                    this.BytesCounter = this.BytesCounter + count;
                     this.CurrStatus = DORSAREN.DStatus.transferring;
                 }
                 this.filestream.Flush();
