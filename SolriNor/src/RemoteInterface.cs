@@ -77,8 +77,7 @@ namespace SolriNor
             ErrorDescription = null;
             if (DirectMemAccEvent != null)
             {
-                MSCPLComms.ResponseType rv = DirectMemAccEvent(Operation.Read, Address, ref bArr, TimeOut, out ErrorDescription);
-                return rv;
+                return DirectMemAccEvent(Operation.Read, Address, ref bArr, TimeOut, out ErrorDescription);
             }
             return MSCPLComms.ResponseType.Unknown;
         }
@@ -166,7 +165,7 @@ namespace SolriNor
 		}
 		public static IChannel GetClientChannel ()
 		{
-			IChannel ch = (IChannel) new TcpChannel () ;
+			IChannel ch = new TcpChannel () ;
 			bool ChannelRegistered = false ;
 			foreach (IChannel ich in ChannelServices.RegisteredChannels)
 			{

@@ -60,7 +60,7 @@ namespace SolriNor
 		
 		public byte		NamaSupported			= 0 ;
 		public byte		CCTalkSupported		    = 0 ;
-        public byte     NodeReaderSupported     = 0 ;
+        public byte     NoteReaderSupported     = 0 ;
 		public int ValCnt ;
 		public TcpValidInfo[] _ValidInfoArr ;
 
@@ -89,7 +89,7 @@ namespace SolriNor
 			bw.Write (PortName) ;
 			bw.Write (NamaSupported) ;
 			bw.Write (CCTalkSupported) ;
-            bw.Write(NodeReaderSupported) ;
+            bw.Write(NoteReaderSupported) ;
 			bw.Write (ValCnt) ;
 			for (int i=0; i < ValCnt ; i++)
 			{
@@ -102,7 +102,7 @@ namespace SolriNor
 			br.Read (PortName, 0, 20) ;
 			NamaSupported = br.ReadByte () ;
 			CCTalkSupported = br.ReadByte() ;
-			NodeReaderSupported = br.ReadByte ();
+			NoteReaderSupported = br.ReadByte ();
 			ValCnt = br.ReadInt32 () ;
 			_ValidInfoArr = new TcpValidInfo[ValCnt] ;
 			for (int i=0; i < ValCnt ; i++)
@@ -156,7 +156,7 @@ namespace SolriNor
 			bw.Write (state1to8) ;
 			bw.Write (state9to16) ;
 			bw.Write (Update) ;
-			bw.Write ((float)V) ;
+			bw.Write (V) ;
 		}
 		public void DeSerialize (BinaryReader br)
 		{
@@ -279,8 +279,8 @@ namespace SolriNor
 				TcpPortInfo tpi = new TcpPortInfo() ;
 				tpi.CCTalkSupported = Convert.ToByte (opi.IsProtocolSupported (ProtocolType.CCTalk)) ;
                 tpi.NamaSupported = Convert.ToByte(opi.IsProtocolSupported(ProtocolType.Brasanix));
-				byte[] branr = Encoding.ASCII.GetBytes (opi.PortName) ;
-				Array.Copy (branr, 0, tpi.PortName, 0, branr.Length) ;
+				byte[] nameBytes = Encoding.ASCII.GetBytes (opi.PortName) ;
+				Array.Copy (nameBytes, 0, tpi.PortName, 0, nameBytes.Length) ;
 
 				tpi.AddValidatorInfo (opi.ValidatorsHT) ;
 				pil.Add (tpi) ;
@@ -326,10 +326,10 @@ namespace SolriNor
 
 			bw.Write (ReservedBuffer) ;
 
-			byte[] branr = ms.ToArray() ;
-			byte[]b2 = BitConverter.GetBytes (branr.Length) ;
-			Array.Copy (b2, 0, branr, 4, 4) ;
-			return branr ;
+			byte[] packet = ms.ToArray() ;
+			byte[] lengthBytes = BitConverter.GetBytes (packet.Length) ;
+			Array.Copy (lengthBytes, 0, packet, 4, 4) ;
+			return packet ;
 		}
 
 		public void FromArray (byte[] barr) 
