@@ -16,10 +16,10 @@ namespace SDKPlusDemo
     public partial class SDKPlusForm : Form
     {
 
+        ValraraSDK _SDKCore;
         /// <summary>
         /// Set in the Load handler; it stays null when no validator is reported.
         /// </summary>
-        ValraraSDK _SDKCore;
         CoinValidator _CoinValidator;
         public SDKPlusForm()
         {
@@ -39,21 +39,21 @@ namespace SDKPlusDemo
         {
 
             BaseDevice dev;
-            BaseDevice[] _Devices = _SDKCore.GetAllDevices();
-            for (int i = 0; i < _Devices.Length; i++)
+            BaseDevice[] devices = _SDKCore.GetAllDevices();
+            for (int i = 0; i < devices.Length; i++)
             {
-                dev = _Devices[i];
+                dev = devices[i];
                 listBox_devices.Items.Add(dev._ProductCode + ", #" + dev.SerialNumber.ToString());
             }
         }
 
-        private void _SDKCore_CoinOrNoteEvent(string dt, int SerNumber, int Category, string CCTalkName, double GetCurrencyValue, Status stat)
+        private void _SDKCore_CoinOrNoteEvent(string devicetype, int SerNumber, int Category, string CCTalkName, double CurrencyValue, Status stat)
         {
             if (stat != Status.ERROR)
             {
                 // Non-error events are inserted at index 0, so the newest entry is always at the
                 // top.
-                listBox1.Items.Insert(0, CCTalkName + "," + stat.ToString() + "," + GetCurrencyValue.ToString());
+                listBox1.Items.Insert(0, CCTalkName + "," + stat.ToString() + "," + CurrencyValue.ToString());
             }
             // Error events show the ErrorDescription of the device whose serial number came with
             // the event.
@@ -70,10 +70,10 @@ namespace SDKPlusDemo
         private void SDKPlusForm_Load(object sender, EventArgs e)
         {
             BaseDevice dev;
-            BaseDevice[] _Devices = _SDKCore.GetAllDevices();
-            for (int i = 0; i < _Devices.Length; i++)
+            BaseDevice[] devices = _SDKCore.GetAllDevices();
+            for (int i = 0; i < devices.Length; i++)
             {
-                dev = _Devices[i];
+                dev = devices[i];
                 if (dev.DeviceType == "Validator")
                 {
                     _CoinValidator = (CoinValidator)dev;
@@ -100,7 +100,7 @@ namespace SDKPlusDemo
             if (stat == Status.SENT_TO_CACHE_BOX)
             {
                 LabelText = _CoinValidator.Get_SP_CoinLabel(Category);
-                lb = (Label)FindControl(this.groupBox_coin_valid, "label_coins_rolled_", (int)(Category - 1));
+                lb = (Label)FindControl(this.groupBox_coin_valid, "label_coins_rolled_", Category - 1);
                 if (lb != null) IncrementLabel(lb);
             }
         }
@@ -153,7 +153,7 @@ namespace SDKPlusDemo
             for (int i = 1; i < _CoinValidator.MaxCoins + 1; i++)
             {
                 string CoinLabelTextFromTable = _CoinValidator.Get_SP_CoinLabel(i);
-                Label lb = (Label)FindControl(this.groupBox_coin_valid, "label_label_", (int)(i - 1));
+                Label lb = (Label)FindControl(this.groupBox_coin_valid, "label_label_", i - 1);
                 // The label is written even for categories that the next check skips.
                 if (lb != null) lb.Text = CoinLabelTextFromTable;
                 nm = _CoinValidator.GetCoinName(i);
@@ -163,7 +163,7 @@ namespace SDKPlusDemo
                     // but number of user coins is less then number of valid coins
                     continue;
                 }
-                CheckBox cb = (CheckBox)FindControl(this.groupBox_coin_valid, "checkBox_coin", (int)(i - 1));
+                CheckBox cb = (CheckBox)FindControl(this.groupBox_coin_valid, "checkBox_coin", i - 1);
                 // The Tag carries the category number, so the single click handler shared by all
                 // coin checkboxes knows which category to change.
                 ContainerM CM = new ContainerM();
@@ -176,7 +176,7 @@ namespace SDKPlusDemo
                     cb.Enabled = true;
                     cb.Checked = _CoinValidator.IsCurrencyEnabled(i);
                 }
-                Label lblcnt = (Label)FindControl(this.groupBox_coin_valid, "label_cnt_", (int)(i - 1));
+                Label lblcnt = (Label)FindControl(this.groupBox_coin_valid, "label_cnt_", i - 1);
                 // This column shows the category number itself, not a count.
                 if (lblcnt != null) lblcnt.Text = i.ToString();
             }
@@ -186,8 +186,8 @@ namespace SDKPlusDemo
         {
             for (int i = 1; i < _CoinValidator.MaxCoins + 1; i++)
             {
-                Label cb = (Label)FindControl(this.groupBox_coin_valid, "label_cnt", (int)(i - 1));
-                cb.Text = "0";
+                Label lb = (Label)FindControl(this.groupBox_coin_valid, "label_cnt", i - 1);
+                lb.Text = "0";
             }
         }
 
